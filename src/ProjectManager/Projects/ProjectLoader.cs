@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using ProjectManager.Projects.JS;
+using PluginCore.Localization;
+
+namespace ProjectManager.Projects
+{
+	//
+	// ProjectLoader...
+	//
+	class ProjectLoader
+	{
+		/// <summary>
+		/// Only database project files load; any other file throws with a localized message and the
+		/// file name.
+		/// </summary>
+		public static Project Load(string file)
+		{
+			if (FileInspector.IsDatabaseProject(file))
+			{
+				return DatabaseProject.Load(file);
+			}
+
+			string text = TextHelper.GetString("Info.UnknowProjExt") + ": ";
+			throw new Exception(text + Path.GetFileName(file));
+		}
+	}
+}
