@@ -12,11 +12,9 @@ using System.Diagnostics;
 using ProjectManager.Projects.JS;
 using LORBEREX.Dialogs;
 using LORBEREX.Forms;
-using SAEASNET.Modbus;
 using PluginCore;
 using PluginCore.Localization;
 using PluginCore.Utilities;
-using SMSView;
 using Timer = System.Timers.Timer;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Reflection;
-using SMSView;
 
 namespace LORBEREX.Actions
 {

@@ -1,7 +1,5 @@
 namespace LORBEREX.Actions
 {
-    using LORBEREX.Reports;
-    using LORBEREX.UserControls;
     using PluginCore.Localization;
     using ProjectManager.Projects.JS;
     using System;

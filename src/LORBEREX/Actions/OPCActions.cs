@@ -16,7 +16,7 @@ using LORBEREX;
 using LORBEREX.Model;
 
 // Register() Function을 통하여 기본 정보 다시 생성하기 위함
-using ProjectManager.Controls.DBProjectTreeControl;
+using static ProjectManager.Controls.DBProjectTreeControl;
 using ICPDAS.OPC;
 using ICPDAS.OPC.NET;
 using ICPDAS.OPCDA;

@@ -77,10 +77,10 @@ namespace LORBEREX.Dialogs
                 this.GetDbConnectionSetting(this.secondaryDbSetting, ref backupDbSettingControl);
             }
 
-            // Settings can only be changed while RTExecState is STAR or STOP. In any other state
+            // Settings can only be changed while RTExecState is INIT or STOP. In any other state
             // the dialog is browse-only: OK is disabled and both controls are read-only, so
             // nothing can be saved.
-            if (Globals.MainForm.RTExecState != ExecState.STAR && Globals.MainForm.RTExecState != ExecState.STOP)
+            if (Globals.MainForm.RTExecState != ExecState.INIT && Globals.MainForm.RTExecState != ExecState.STOP)
             {
                 this.Text += "  (" + TextHelper.GetString("Info.BrowseOnlyMode") + ")";
                 this.btnOK.Enabled = false;

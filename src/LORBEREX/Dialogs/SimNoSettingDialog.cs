@@ -104,9 +104,9 @@ namespace LORBEREX.Dialogs
 
         protected virtual void BuildDisplay()
         {
-            // Any state other than IDLE or STOP makes the dialog browse-only: OK is disabled, so
+            // Any state other than INIT or STOP makes the dialog browse-only: OK is disabled, so
             // Apply can't run and Cancel is the only way out.
-            if (Globals.MainForm.RTExecState != ExecState.IDLE && Globals.MainForm.RTExecState != ExecState.STOP)
+            if (Globals.MainForm.RTExecState != ExecState.INIT && Globals.MainForm.RTExecState != ExecState.STOP)
             {
                 this.Text = this.Text + "  (" + PluginCore.Localization.TextHelper.GetString("Info.BrowseOnlyMode") + ")";
                 this.btnOK.Enabled = false;

@@ -730,7 +730,7 @@ namespace ProjectManager.Controls
             // 
             // nodeTextBox7
             // 
-            this.nodeTextBox7.DataPropertyName = "PlatNo";
+            this.nodeTextBox7.DataPropertyName = "PlantNo";
             this.nodeTextBox7.EditEnabled = true;
             this.nodeTextBox7.EditOnClick = true;
             this.nodeTextBox7.IncrementalSearchEnabled = true;
@@ -1787,7 +1787,7 @@ namespace ProjectManager.Controls
             DatabaseProject database = project as DatabaseProject;
             this.Text = TextHelper.GetString("Info.DatabaseProperties") + " - " + Path.GetFileNameWithoutExtension(project.ProjectPath);
             // Browse only while the project is running
-            if (Globals.MainForm.RTExecState != ExecState.NONE && Globals.MainForm.RTExecState != ExecState.STOP) {
+            if (Globals.MainForm.RTExecState != ExecState.INIT && Globals.MainForm.RTExecState != ExecState.STOP) {
                 this.addButton.Enabled = false;
                 this.deleteButton.Enabled = false;
                 this.almAddModifyButton.Enabled = false;
@@ -2041,7 +2041,7 @@ namespace ProjectManager.Controls
         /// </summary>
         protected void Modified()
         {
-            if (Globals.MainForm.RTExecState != ExecState.NONE && Globals.MainForm.RTExecState != ExecState.STOP)
+            if (Globals.MainForm.RTExecState != ExecState.INIT && Globals.MainForm.RTExecState != ExecState.STOP)
                 return;    // Disable this function
 
             this.btnApply.Enabled = true;
@@ -2066,7 +2066,7 @@ namespace ProjectManager.Controls
 		protected virtual bool Apply()
 		{
             // Returning true lets OK close the dialog in browse-only mode without saving.
-            if (Globals.MainForm.RTExecState != ExecState.NONE && Globals.MainForm.RTExecState != ExecState.STOP)
+            if (Globals.MainForm.RTExecState != ExecState.INIT && Globals.MainForm.RTExecState != ExecState.STOP)
                 return true;    // Disable this function
 
             // Check IP
