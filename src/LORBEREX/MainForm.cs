@@ -395,7 +395,8 @@ namespace LORBEREX
             }
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             DatabaseProject project = new DatabaseProject(path);
-            project.Save();
+            project.topicsFile = "topics.xml";
+            new DatabaseProjectWriter(project, path).WriteProject();
             OpenProject(path);
         }
 
@@ -463,7 +464,7 @@ namespace LORBEREX
         public void SaveProject()
         {
             DatabaseProject project = currentProject as DatabaseProject;
-            if (project != null) project.Save();
+            if (project != null) new DatabaseProjectWriter(project, project.ProjectPath).WriteProject();
         }
 
         public void CloseProject()

@@ -294,8 +294,8 @@ namespace ProjectManager.Projects.JS
 
         public void WritePrimaryDbConnSettingProperties()
         {
-            // The section is omitted entirely when the setting is null or its Type is Undefined.
-            if (project.PrimaryDbConnSetting != null && project.PrimaryDbConnSetting.Type != ManagerLib.ConfigConst.DatabaseType.Undefined)
+            // The section is omitted entirely when the setting is null or its Type is None.
+            if (project.PrimaryDbConnSetting != null && project.PrimaryDbConnSetting.Type != LORBEREX.Actions.DatabaseType.None)
             {
                 WriteComment(" PrimaryDbConnSetting Properties ");
                 WriteStartElement("PrimaryDbConnSettingProperties");
@@ -306,7 +306,7 @@ namespace ProjectManager.Projects.JS
         }
         public void WriteSecondaryDbConnSettingProperties()
         {
-            if (project.SecondaryDbConnSetting != null && project.SecondaryDbConnSetting.Type != ManagerLib.ConfigConst.DatabaseType.Undefined)
+            if (project.SecondaryDbConnSetting != null && project.SecondaryDbConnSetting.Type != LORBEREX.Actions.DatabaseType.None)
             {
                 WriteComment(" SecondaryDbConnSetting Properties ");
                 WriteStartElement("SecondaryDbConnSettingProperties");
@@ -320,13 +320,13 @@ namespace ProjectManager.Projects.JS
         /// Type is written as the enum name. Setting classes other than the Access and SQL Server
         /// ones produce only this attribute.
         /// </summary>
-        private void WriteDbConnSetting( ManagerLib.DbConnSetting dbConnSetting)
+        private void WriteDbConnSetting( DbConnSetting dbConnSetting)
         {
             // Must come before the options, because attributes cannot follow child elements.
             this.WriteAttributeString("Type", dbConnSetting.Type.ToString());
-            if (dbConnSetting is ManagerLib.MsAccessDbConnSetting)
+            if (dbConnSetting is MsAccessDbConnSetting)
             {
-                ManagerLib.MsAccessDbConnSetting tmpDbConnSetting = dbConnSetting as ManagerLib.MsAccessDbConnSetting;
+                MsAccessDbConnSetting tmpDbConnSetting = dbConnSetting as MsAccessDbConnSetting;
                 WriteOption("property", "Dbname", tmpDbConnSetting.Dbname);
                 WriteOption("property", "Location", tmpDbConnSetting.Location);
                 WriteOption("property", "MaxFileSize", tmpDbConnSetting.MaxMBFileSize);
@@ -336,9 +336,9 @@ namespace ProjectManager.Projects.JS
                 WriteOption("property", "HDFullDelOldDbEnabled", tmpDbConnSetting.HDFullDelOldDbEnabled);
                 WriteOption("property", "HDFullDelOldRecordsEnabled", tmpDbConnSetting.HDFullDelOldRecordsEnabled);
             }
-            else if (dbConnSetting is ManagerLib.MsSqlDbConnSetting)
+            else if (dbConnSetting is MsSqlDbConnSetting)
             {
-                ManagerLib.MsSqlDbConnSetting tmpDbConnSetting = dbConnSetting as ManagerLib.MsSqlDbConnSetting;
+                MsSqlDbConnSetting tmpDbConnSetting = dbConnSetting as MsSqlDbConnSetting;
                 WriteOption("property", "Dbname", tmpDbConnSetting.Dbname);
                 WriteOption("property", "Ip", tmpDbConnSetting.Ip);
                 WriteOption("property", "Port", tmpDbConnSetting.Port);

@@ -1,0 +1,10 @@
+namespace ProjectManager.Projects.JS
+{
+    /// <summary>
+    /// The COM port number of the GSM modem.
+    /// </summary>
+    public class ComSetting
+    {
+        public string comNo;
+    }
+}
