@@ -10,7 +10,9 @@ namespace LORBEREX.Model
         }
 
         public AlarmValueModel(string groupName, string tagName, float msg, System.DateTime timeX, System.DateTime startDate,int st)
+            :base(groupName,tagName,msg,timeX,startDate)
         {
+            AlarmState = st;
         }
 
         public AlarmValueModel(string groupName,string DeviceName, string tagName, string msg, System.DateTime timeX, System.DateTime startDate, string phoneNo)

@@ -39,7 +39,9 @@ namespace LORBEREX.Model
 
         public TagValueModel(string groupName, string tagName, float msg,
                 DateTime timeX, DateTime startDate)
+            : this(groupName, string.Empty, tagName, msg.ToString(), timeX, startDate, string.Empty)
         {
+            Value = msg;
         }
 
         public TagValueModel(string groupName, string DeviceName, string tagName, string msg,
