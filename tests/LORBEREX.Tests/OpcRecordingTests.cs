@@ -1,0 +1,116 @@
+using System;
+using System.Data.OleDb;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using LORBEREX.Actions;
+using ProjectManager.Controls;
+using ProjectManager.Projects.JS;
+using Xunit;
+
+namespace LORBEREX.Tests
+{
+    public class OpcRecordingTests
+    {
+        static string WriteProject(string dir)
+        {
+            string path = Path.Combine(dir, "opc.cnf");
+            DatabaseProject project = new DatabaseProject(path);
+            GroupView level = new GroupView { name = "Group01", updateRate = "1" };
+            level.channelList.Add(new ChannelData { nickname = "Level", topic = "Plant.Tank.Level", ioType = "VT_R4" });
+            GroupView temperature = new GroupView { name = "Group02", updateRate = "1" };
+            temperature.channelList.Add(new ChannelData { nickname = "Temp", topic = "Plant.Boiler.Temperature", ioType = "VT_R4" });
+            project.groupLists.Add(level);
+            project.groupLists.Add(temperature);
+            GroupView alarms = new GroupView { name = "Alarm01", updateRate = "1" };
+            alarms.channelList.Add(new ChannelData { nickname = "Hot", topic = "Plant.Boiler.Temperature", ioType = "VT_R4", description2 = "> 80" });
+            project.alarmLists.Add(alarms);
+            project.PrimaryDbConnSetting = new MsAccessDbConnSetting("opclog") { Location = dir, MaxMBFileSize = 100, MinMBDiskFreeSpace = 1 };
+            new DatabaseProjectWriter(project, path).WriteProject();
+            return path;
+        }
+
+        static void WriteTags(string file, float temperature)
+        {
+            File.WriteAllText(file, "Plant.Tank.Level VT_R4 63.5\nPlant.Boiler.Temperature VT_R4 " + temperature + "\n");
+            File.SetLastWriteTime(file, DateTime.Now.AddSeconds(temperature));
+        }
+
+        static long Count(string mdb, string table)
+        {
+            using (OleDbConnection connection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + mdb))
+            {
+                connection.Open();
+                return Convert.ToInt64(new OleDbCommand("SELECT COUNT(*) FROM " + table, connection).ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void RecordsValuesAndAlarmsFromTheSimulatedServer()
+        {
+            string dir = Ui.TempDir();
+            string tags = Path.Combine(dir, "tags.txt");
+            WriteTags(tags, 50);
+            Environment.SetEnvironmentVariable("LORBEREX_OPC_TAGS", tags);
+            string path = WriteProject(dir);
+            MainForm form = Ui.StartMainForm(SrcOpType.OPC);
+            try
+            {
+                Ui.Run(() => form.OpenProject(path));
+                Ui.Run(() => form.TSMenuItem_OpenView.PerformClick());
+                Ui.Run(() => form.TSMenuItemStartRecord.PerformClick());
+                Assert.Equal(ExecState.START, form.RTExecState);
+
+                Assert.True(Ui.WaitFor(() => (form.DatabaseTree.GetNode("Group01", "Plant.Tank.Level") as DBProjectTreeControl.DB_ChannelNode).Value == "63.5"));
+                DBProjectTreeControl.DB_AlarmChannelNode alarm = Ui.Run(() => form.DatabaseTree.GetNode("Alarm01", "Plant.Boiler.Temperature") as DBProjectTreeControl.DB_AlarmChannelNode);
+                Assert.True(Ui.WaitFor(() => alarm.Value == "50"));
+                Assert.False(alarm.AlarmState);
+                WriteTags(tags, 90);
+                Assert.True(Ui.WaitFor(() => alarm.AlarmState));
+
+                string mdb = Directory.GetFiles(dir, "opclog*.mdb").Single(f => !f.Contains("_Tmp"));
+                Assert.True(Ui.WaitFor(() => Count(mdb, "alarm_data") > 0));
+
+                Ui.Run(() => form.TSMenuItemPauseRecord.PerformClick());
+                Assert.Equal(ExecState.PAUSE, form.RTExecState);
+                Thread.Sleep(1500);
+                long paused = Count(mdb, "tag_data");
+                Thread.Sleep(2500);
+                Assert.Equal(paused, Count(mdb, "tag_data"));
+                Ui.Run(() => form.TSMenuItemPauseRecord.PerformClick());
+                Assert.Equal(ExecState.CONTINUE, form.RTExecState);
+                Assert.True(Ui.WaitFor(() => Count(mdb, "tag_data") > paused));
+
+                Ui.Run(() => form.TSMenuItemStopRecord.PerformClick());
+                Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.DISCONNECT && form.CurrentSrcOpState == SrcOpState.DISCONNECT));
+                Assert.Equal(3, Count(mdb, "group_definition"));
+                Assert.True(Ui.Run(() => form.TSMenuItemStartRecord.Enabled));
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+
+        [Fact]
+        public void WrongProgIdShowsTheErrorState()
+        {
+            string dir = Ui.TempDir();
+            string path = WriteProject(dir);
+            MainForm form = Ui.StartMainForm(SrcOpType.OPC);
+            try
+            {
+                Ui.Run(() => form.OpenProject(path));
+                OPCClient client = new OPCClient();
+                typeof(OPCClient).GetField("serverName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, "Other.Svr.1");
+                new OPCActions(client).Start();
+                Assert.True(Ui.WaitFor(() => form.CurrentSrcOpState == SrcOpState.ERROR));
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+    }
+}
