@@ -1,5 +1,4 @@
 using System;
-using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -37,14 +36,6 @@ namespace LORBEREX.Tests
             File.SetLastWriteTime(file, DateTime.Now.AddSeconds(temperature));
         }
 
-        static long Count(string mdb, string table)
-        {
-            using (OleDbConnection connection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + mdb))
-            {
-                connection.Open();
-                return Convert.ToInt64(new OleDbCommand("SELECT COUNT(*) FROM " + table, connection).ExecuteScalar());
-            }
-        }
 
         [Fact]
         public void RecordsValuesAndAlarmsFromTheSimulatedServer()
@@ -70,21 +61,21 @@ namespace LORBEREX.Tests
                 Assert.True(Ui.WaitFor(() => alarm.AlarmState));
 
                 string mdb = Directory.GetFiles(dir, "opclog*.mdb").Single(f => !f.Contains("_Tmp"));
-                Assert.True(Ui.WaitFor(() => Count(mdb, "alarm_data") > 0));
+                Assert.True(Ui.WaitFor(() => Ui.CountRows(mdb, "alarm_data") > 0));
 
                 Ui.Run(() => form.TSMenuItemPauseRecord.PerformClick());
                 Assert.Equal(ExecState.PAUSE, form.RTExecState);
                 Thread.Sleep(1500);
-                long paused = Count(mdb, "tag_data");
+                long paused = Ui.CountRows(mdb, "tag_data");
                 Thread.Sleep(2500);
-                Assert.Equal(paused, Count(mdb, "tag_data"));
+                Assert.Equal(paused, Ui.CountRows(mdb, "tag_data"));
                 Ui.Run(() => form.TSMenuItemPauseRecord.PerformClick());
                 Assert.Equal(ExecState.CONTINUE, form.RTExecState);
-                Assert.True(Ui.WaitFor(() => Count(mdb, "tag_data") > paused));
+                Assert.True(Ui.WaitFor(() => Ui.CountRows(mdb, "tag_data") > paused));
 
                 Ui.Run(() => form.TSMenuItemStopRecord.PerformClick());
                 Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.DISCONNECT && form.CurrentSrcOpState == SrcOpState.DISCONNECT));
-                Assert.Equal(3, Count(mdb, "group_definition"));
+                Assert.Equal(3, Ui.CountRows(mdb, "group_definition"));
                 Assert.True(Ui.Run(() => form.TSMenuItemStartRecord.Enabled));
             }
             finally

@@ -1,10 +1,10 @@
 using System;
-using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using LORBEREX.Actions;
 using PluginCore.Localization;
 using PluginCore.Utilities;
 using ProjectManager.Projects.JS;
@@ -98,7 +98,7 @@ namespace LORBEREX.Tests
                 Assert.DoesNotContain("S4", nodes);
 
                 string mdb = Directory.GetFiles(dir, "smslog*.mdb").Single(f => !f.Contains("_Tmp"));
-                Assert.True(Ui.WaitFor(() => Count(mdb, "tag_data") == 1 && Count(mdb, "alarm_data") == 1));
+                Assert.True(Ui.WaitFor(() => Ui.CountRows(mdb, "tag_data") == 1 && Ui.CountRows(mdb, "alarm_data") == 1));
                 Ui.Run(() => form.TSMenuItemStopRecord.PerformClick());
                 Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.DISCONNECT));
             }
@@ -125,13 +125,5 @@ namespace LORBEREX.Tests
             }
         }
 
-        static long Count(string mdb, string table)
-        {
-            using (OleDbConnection connection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + mdb))
-            {
-                connection.Open();
-                return Convert.ToInt64(new OleDbCommand("SELECT COUNT(*) FROM " + table, connection).ExecuteScalar());
-            }
-        }
     }
 }

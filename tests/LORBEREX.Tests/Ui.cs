@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Mono.Data.Sqlite;
 using LORBEREX.Dialogs;
 using Xunit;
 
@@ -99,6 +100,18 @@ namespace LORBEREX.Tests
         public static ListView MessageList(MainForm form)
         {
             return form.OutputMsgList.Controls.OfType<ListView>().First();
+        }
+
+        /// <summary>
+        /// Rows of a table in an Access file written through the OleDb stand-in (a SQLite file).
+        /// </summary>
+        public static long CountRows(string mdb, string table)
+        {
+            using (SqliteConnection connection = new SqliteConnection("Data Source=" + mdb))
+            {
+                connection.Open();
+                return Convert.ToInt64(new SqliteCommand("SELECT COUNT(*) FROM " + table, connection).ExecuteScalar());
+            }
         }
 
         public static string TempDir()
