@@ -65,6 +65,7 @@ namespace LORBEREX
         private bool databaseFunction;
         private bool autoExecPending;
         private bool threadsDrained;
+        private bool keyproStarted;
         private Project currentProject;
         private OPCClient opcClient;
         private OPCActions opcActions;
@@ -219,7 +220,7 @@ namespace LORBEREX
                 KeyProtector.ReBelowTolerance += (s, a) => UI_SetSrcOpState(SrcOpState.READ);
                 try
                 {
-                    KeyProtector.Start(10, 3);
+                    keyproStarted = KeyProtector.Start(10, 3);
                 }
                 catch
                 {
@@ -258,7 +259,7 @@ namespace LORBEREX
                 return;
             }
             modemTimer.Stop();
-            KeyProtector.Stop();
+            if (keyproStarted) KeyProtector.Stop();
             if (WindowState == FormWindowState.Normal)
             {
                 appSettings.WindowSize = Size;
@@ -456,7 +457,7 @@ namespace LORBEREX
 
         private void RebuildTrees()
         {
-            SMSTree.Clear();
+            SMSTree.Tree.RebuildTree();
             DatabaseTree.RebuildTree(currentProject);
             if (RTMonitorState == ViewState.OPEN) DatabaseTree.ShowTreeDBColumns();
         }

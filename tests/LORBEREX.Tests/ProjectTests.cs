@@ -24,7 +24,7 @@ namespace LORBEREX.Tests
             group.channelList.Add(new ChannelData { nickname = "Level", topic = "Plant.Tank.Level", ioType = "VT_R4" });
             project.groupLists.Add(group);
             GroupView alarms = new GroupView { name = "Alarm01", updateRate = "1" };
-            alarms.channelList.Add(new ChannelData { nickname = "Hot", topic = "Plant.Boiler.Temperature", ioType = "VT_R4", description2 = ">80" });
+            alarms.channelList.Add(new ChannelData { nickname = "Hot", topic = "Plant.Boiler.Temperature", ioType = "VT_R4", description2 = "> 80" });
             project.alarmLists.Add(alarms);
             project.grpCustomColumnHeader.nickname = "Name";
             project.PrimaryDbConnSetting = new MsSqlDbConnSetting("logdb") { Ip = "localhost", Port = "1433", Usrname = "sa", Pwd = "secret" };
@@ -46,7 +46,7 @@ namespace LORBEREX.Tests
             Assert.Equal("memo <&>", loaded.memo);
             Assert.Equal(new[] { "Temp", "Level" }, loaded.groupLists.Single().channelList.Select(c => c.nickname));
             Assert.Equal("P1", loaded.groupLists[0].channelList[0].plantNo);
-            Assert.Equal(">80", loaded.alarmLists.Single().channelList.Single().description2);
+            Assert.Equal("> 80", loaded.alarmLists.Single().channelList.Single().description2);
             Assert.Equal("Name", loaded.grpCustomColumnHeader.nickname);
             MsSqlDbConnSetting sql = Assert.IsType<MsSqlDbConnSetting>(loaded.PrimaryDbConnSetting);
             Assert.Equal("secret", sql.Pwd);
