@@ -120,6 +120,73 @@ namespace LORBEREX.Tests
             File.Delete(MainForm.SettingsPath);
         }
 
+        [Fact]
+        public void LastProjectReopensAndTheLicenceCheckCancelsAutoExecute()
+        {
+            string path = ProjectTests.FullProject(Path.Combine(Ui.TempDir(), "last.cnf")).ProjectPath;
+            File.Delete(MainForm.SettingsPath);
+            Ui.Run(() => new MainForm().Dispose());
+            MainForm.AppSettings.LastProjectPath = path;
+            MainForm.AppSettings.AutoExecuteProject = true;
+            MainForm.SaveSettings();
+
+            MainForm form = Ui.Run(() =>
+            {
+                MainForm f = new MainForm();
+                f.RTSrcOpType = SrcOpType.OPC;
+                f.Show();
+                return f;
+            });
+            try
+            {
+                Assert.Equal(path, form.CurrentProject.ProjectPath);
+                Assert.True(Ui.WaitFor(() => Ui.OpenForm<RegisterDialog>() != null));
+                Ui.Run(() => Ui.OpenForm<RegisterDialog>().Close());
+                Assert.Equal(ExecState.INIT, form.RTExecState);
+                Assert.False(MainForm.AppSettings.AutoExecuteProject);
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+
+        [Fact]
+        public void SettingsDialogEditsTheSettings()
+        {
+            MainForm form = Ui.StartMainForm(SrcOpType.SMS);
+            try
+            {
+                Ui.Run(() => form.BeginInvoke(new MethodInvoker(form.TSMenuItemSettings.PerformClick)));
+                Assert.True(Ui.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Controls.OfType<PropertyGrid>().Any())));
+                Ui.Run(() =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().First(f => f.Controls.OfType<PropertyGrid>().Any());
+                    Assert.Same(MainForm.AppSettings, dialog.Controls.OfType<PropertyGrid>().First().SelectedObject);
+                    MainForm.AppSettings.LocaleVersion = LocaleVersion.en_US;
+                    dialog.Close();
+                });
+                Assert.True(Ui.WaitFor(() => Ui.MessageList(form).ContextMenuStrip.Items[0].Text == "Copy Output"));
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+
+        [Fact]
+        public void ExitWhileRecordingDrainsTheThreads()
+        {
+            string dir = Ui.TempDir();
+            MainForm form = Ui.StartMainForm(SrcOpType.OPC);
+            Ui.Run(() => form.OpenProject(OpcRecordingTests.WriteProject(dir)));
+            Ui.Run(() => form.TSMenuItemStartRecord.PerformClick());
+            Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.NOP || form.CurrentDBState == DatabaseState.WRITE));
+            Ui.Close(form);
+            Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.DISCONNECT));
+            Assert.True(File.Exists(MainForm.SettingsPath));
+        }
+
         static string StatusTexts(MainForm form)
         {
             return string.Join("|", form.Controls.OfType<StatusStrip>().First().Items.Cast<ToolStripItem>().Select(i => i.Text));

@@ -12,7 +12,7 @@ namespace LORBEREX.Tests
 {
     public class OpcRecordingTests
     {
-        static string WriteProject(string dir)
+        internal static string WriteProject(string dir)
         {
             string path = Path.Combine(dir, "opc.cnf");
             DatabaseProject project = new DatabaseProject(path);

@@ -97,6 +97,7 @@ namespace LORBEREX.Tests
                 Assert.DoesNotContain("S3", nodes);
                 Assert.DoesNotContain("S4", nodes);
 
+                Assert.True(Ui.WaitFor(() => form.label11.Text == "Registered" && form.label6.Text == "Initializing success..."));
                 string mdb = Directory.GetFiles(dir, "smslog*.mdb").Single(f => !f.Contains("_Tmp"));
                 Assert.True(Ui.WaitFor(() => Ui.CountRows(mdb, "tag_data") == 1 && Ui.CountRows(mdb, "alarm_data") == 1));
                 Ui.Run(() => form.TSMenuItemStopRecord.PerformClick());
