@@ -181,7 +181,7 @@ namespace LORBEREX.Tests
             MainForm form = Ui.StartMainForm(SrcOpType.OPC);
             Ui.Run(() => form.OpenProject(OpcRecordingTests.WriteProject(dir)));
             Ui.Run(() => form.TSMenuItemStartRecord.PerformClick());
-            Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.NOP || form.CurrentDBState == DatabaseState.WRITE));
+            Assert.True(Ui.WaitFor(() => Directory.GetFiles(dir, "opclog*.mdb").Any(mdb => !mdb.Contains("_Tmp") && Ui.CountRows(mdb, "tag_data") > 0)));
             Ui.Close(form);
             Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.DISCONNECT));
             Assert.True(File.Exists(MainForm.SettingsPath));
