@@ -1822,11 +1822,6 @@ namespace ProjectManager.Controls
                 this.almUpdateRateTextBox.Text = "1";
             }
 
-            string filePath = Path.Combine(project.Directory, database.topicsFile);
-            // Without the topics file, nothing below runs. The trees stay empty, and the headers
-            // keep their localized defaults.
-            if (!File.Exists(filePath)) return;
-
             // topic
             int ch_count = 1;
             // Each source topic becomes one selectable topic row and one condition row. The
