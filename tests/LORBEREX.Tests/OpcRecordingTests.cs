@@ -12,8 +12,15 @@ namespace LORBEREX.Tests
 {
     public class OpcRecordingTests
     {
+        /// <summary>
+        /// Writes a project with two groups and an alarm condition, and points the simulated OPC
+        /// server at a tags file beside it.
+        /// </summary>
         internal static string WriteProject(string dir)
         {
+            string tags = Path.Combine(dir, "tags.txt");
+            WriteTags(tags, 50);
+            Environment.SetEnvironmentVariable("LORBEREX_OPC_TAGS", tags);
             string path = Path.Combine(dir, "opc.cnf");
             DatabaseProject project = new DatabaseProject(path);
             GroupView level = new GroupView { name = "Group01", updateRate = "1" };
@@ -41,10 +48,8 @@ namespace LORBEREX.Tests
         public void RecordsValuesAndAlarmsFromTheSimulatedServer()
         {
             string dir = Ui.TempDir();
-            string tags = Path.Combine(dir, "tags.txt");
-            WriteTags(tags, 50);
-            Environment.SetEnvironmentVariable("LORBEREX_OPC_TAGS", tags);
             string path = WriteProject(dir);
+            string tags = Path.Combine(dir, "tags.txt");
             MainForm form = Ui.StartMainForm(SrcOpType.OPC);
             try
             {
