@@ -41,7 +41,7 @@ namespace LORBEREX.Dialogs
             this.Text = "Data Viewer";
             this.Font = new Font("Tahoma", 9F);
             this.ClientSize = new Size(900, 560);
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
 
             this.openButton = new Button { Name = "openButton", Text = "Open...", AutoSize = true };
             this.fileLabel = new Label { Name = "fileLabel", AutoEllipsis = true, Dock = DockStyle.Fill };
