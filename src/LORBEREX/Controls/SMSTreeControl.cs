@@ -447,6 +447,8 @@ namespace LORBEREX.Controls
             almNodeTB_MID.DrawText += new EventHandler<DrawEventArgs>(almNodeTB_MID_DrawText);
             almNodeTB_Msg.DrawText += new EventHandler<DrawEventArgs>(almNodeTB_MID_DrawText);
             almNodeTB_DateTime.DrawText += new EventHandler<DrawEventArgs>(almNodeTB_MID_DrawText);
+            crptTreeViewAdv.RowDraw += new EventHandler<TreeViewRowDrawEventArgs>(SMSTree_RowDraw);
+            alarmTreeViewAdv.RowDraw += new EventHandler<TreeViewRowDrawEventArgs>(SMSTree_RowDraw);
 
             // These node controls ask for their visibility on every draw, so their text follows
             // isShowTreeColumns. The date and message text disappears together with their columns,
