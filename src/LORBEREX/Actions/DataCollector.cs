@@ -339,9 +339,6 @@ namespace LORBEREX.Actions
                                 // ExportTableData abort.
                                 isBulkCopyRunable = true;
                             }
-
-                            //insert data to secondaryDbActor when data transfering, this data will be upload to primaryDbActor in next round.
-                            secondaryDbActor.InsertData(tablename, datastr);
                         }
                     }
 
@@ -573,11 +570,11 @@ namespace LORBEREX.Actions
                 if (fileSize >= accessMaxFileSize * 0.999)
                 {
                     bool normalProcess = false;
-                    accessDbActor.DisconnectDatabase();
-                    ((MSAccessDBActor)accessTempDbActor).DeleteDBFile();
 
                     if (fileFullNewDbFileEnabled)   //delete all record from primary database and then create a new one.
                     {
+                        accessDbActor.DisconnectDatabase();
+                        ((MSAccessDBActor)accessTempDbActor).DeleteDBFile();
                         DbConnSetting accessSetting = accessDbSetting;
                         // InitialDbActor creates a file with a new timestamp suffix, leaving the
                         // full file on disk.
@@ -734,6 +731,7 @@ namespace LORBEREX.Actions
                     // still re-read below.
                     if (!string.IsNullOrEmpty(maxdatetimeStr))
                     {
+                        maxdatetimeStr = "'" + maxdatetimeStr + "'";
                         accessDbActor.TruncateFile(maxdatetimeStr);
                         ((MSAccessDBActor)accessTempDbActor).TruncateFile(maxdatetimeStr);
                     }
@@ -1003,7 +1001,7 @@ namespace LORBEREX.Actions
             {
                 List<string> repetitiveKeyColumnsName = new List<string>();
                 repetitiveKeyColumnsName.Add("GroupName");
-                repetitiveKeyColumnsName.Add("TagName");
+                repetitiveKeyColumnsName.Add("MachineID");
                 repetitiveKeyColumnsName.Add("Update_Date");
                 repetitiveKeyColumnsName.Add("Update_Time");
 
@@ -1072,7 +1070,7 @@ namespace LORBEREX.Actions
                             cmdTxt = "";
                             foreach (DataColumn dc in dt.Columns)
                             {
-                                // Only GroupName, TagName, Update_Date and Update_Time identify a
+                                // Only GroupName, MachineID, Update_Date and Update_Time identify a
                                 // row for deletion. Other rows sharing all four values are deleted
                                 // along with it.
                                 if (repetitiveKeyColumnsName.Contains(dc.ColumnName))
