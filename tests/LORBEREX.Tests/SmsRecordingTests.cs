@@ -32,17 +32,20 @@ namespace LORBEREX.Tests
 
         static void Receive(string inbox, string sender, string text)
         {
-            string file = Path.Combine(inbox, "sms" + Interlocked.Increment(ref sequence).ToString("D4") + ".txt");
-            File.WriteAllText(file, sender + "\n" + text);
-            File.SetLastWriteTime(file, DateTime.Now.AddSeconds(sequence));
+            // Written under a hidden name first, so the modem never fetches half a message.
+            string name = "sms" + Interlocked.Increment(ref sequence).ToString("D4") + ".txt";
+            File.WriteAllText(Path.Combine(inbox, "." + name), sender + "\n" + text);
+            File.SetLastWriteTime(Path.Combine(inbox, "." + name), DateTime.Now.AddSeconds(sequence));
+            File.Move(Path.Combine(inbox, "." + name), Path.Combine(inbox, name));
         }
 
         /// <summary>
-        /// Closes the error boxes SMSClient shows itself when it finds no serial port.
+        /// Closes the error boxes SMSClient shows itself when it finds no serial port, once each is
+        /// on screen (a box closed before it shows would be shown anyway).
         /// </summary>
         static void CloseMessageBoxes()
         {
-            foreach (Form box in Ui.Run(() => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()))
+            foreach (Form box in Ui.Run(() => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToList()))
                 box.BeginInvoke(new MethodInvoker(box.Close));
         }
 
