@@ -97,6 +97,17 @@ namespace LORBEREX.Tests
                     Assert.Equal("S1", Cell(crptTree, crpt, "Machine ID"));
                     Assert.Equal("2026/12/14  10:15:00", Cell(crptTree, crpt, "Report Date Time"));
                     Assert.Equal("Door open", Cell(alarmTree, alarm, "Alarm Message"));
+
+                    // A report and an alarm from another station, passed on as SMSActions does: the
+                    // earlier station's rows keep their own values and sender.
+                    ((Model.SMS_CRPTNode)form.SMSTree.MIDMap["CRPT;Other"]).Set1st_CRPTMsg("Other", "S9", "DI,1;DO,1;AI,+1;AO,+1;CT,1", time.AddMinutes(1), "0987000111");
+                    ((Model.SMS_AlarmNode)form.SMSTree.MIDMap["ALARM;Other"]).Insert_AlarmMsg("Other", "S9", "Fire", time.AddMinutes(1), "0987000111");
+                    Model.SMS_CRPTNode oldCrpt = form.SMSTree.Tree.CRPT_DIDMap["Other"].Nodes.OfType<Model.SMS_CRPTNode>().Single(n => n.Text == "S1");
+                    Model.SMS_AlarmNode oldAlarm = form.SMSTree.Tree.ALARM_DIDMap["Other"].Nodes.OfType<Model.SMS_AlarmNode>().Single(n => n.Text == "S2");
+                    Assert.Equal("AO,-00500.25", oldCrpt.DI3); // what CrptDialog shows for the row
+                    Assert.Equal("+886912345678", oldCrpt.PhoneNo);
+                    Assert.Equal("Door open", Cell(alarmTree, oldAlarm, "Alarm Message"));
+                    Assert.Equal("+886912345678", oldAlarm.PhoneNo);
                 });
             }
             finally

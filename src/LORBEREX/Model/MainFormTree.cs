@@ -83,7 +83,7 @@ namespace LORBEREX.Model
             // Remove old node and create new one
             if (Globals.MainForm.SMSTree.Tree.CRPT_DIDMap[DeviceID].Nodes.Contains(this))
             {
-                SMS_CRPTNode mNode = new SMS_CRPTNode(this.Text, msg, DateTime.Parse(_dateTime), phoneNo);
+                SMS_CRPTNode mNode = new SMS_CRPTNode(this.Text, string.Join(";", _di0, _di1, _di2, _di3, _di4, _di5), DateTime.Parse(_dateTime), _phoneNo);
                 Globals.MainForm.SMSTree.Tree.CRPT_DIDMap[DeviceID].Nodes.Remove(this);
                 Globals.MainForm.SMSTree.Tree.CRPT_DIDMap[DeviceID].Nodes.Insert(0, mNode);
             }
@@ -138,7 +138,7 @@ namespace LORBEREX.Model
                 if (Globals.MainForm.SMSTree.Tree.ALARM_DIDMap[DeviceID].Nodes.Count == 1)
                 {
                     SMS_AlarmNode mNode = new SMS_AlarmNode(
-                        this.Text, this.Message, DateTime.Parse(_dateTime), phoneNo);
+                        this.Text, this.Message, DateTime.Parse(_dateTime), _phoneNo);
                     Globals.MainForm.SMSTree.Tree.ALARM_DIDMap[DeviceID].Nodes.Insert(0, mNode);
                 }
 
