@@ -99,7 +99,7 @@ namespace LORBEREX.Tests
             return rows;
         }
 
-        static DataTable AccessRows(string file, string table)
+        internal static DataTable AccessRows(string file, string table)
         {
             MSAccessDBActor actor = new MSAccessDBActor();
             actor.ConnectDatabase(file);

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -27,10 +28,12 @@ namespace LORBEREX.Tests
             level.channelList.Add(new ChannelData { nickname = "Level", topic = "Plant.Tank.Level", ioType = "VT_R4" });
             GroupView temperature = new GroupView { name = "Group02", updateRate = "1" };
             temperature.channelList.Add(new ChannelData { nickname = "Temp", topic = "Plant.Boiler.Temperature", ioType = "VT_R4" });
+            temperature.channelList.Add(new ChannelData { nickname = "Running", topic = "Plant.Pump.Running", ioType = "VT_BOOL" });
             project.groupLists.Add(level);
             project.groupLists.Add(temperature);
             GroupView alarms = new GroupView { name = "Alarm01", updateRate = "1" };
             alarms.channelList.Add(new ChannelData { nickname = "Hot", topic = "Plant.Boiler.Temperature", ioType = "VT_R4", description2 = "> 80" });
+            alarms.channelList.Add(new ChannelData { nickname = "Started", topic = "Plant.Pump.Running", ioType = "VT_BOOL", description2 = "[Off -> On]" });
             project.alarmLists.Add(alarms);
             project.PrimaryDbConnSetting = new MsAccessDbConnSetting("opclog") { Location = dir, MaxMBFileSize = 100, MinMBDiskFreeSpace = 1 };
             new DatabaseProjectWriter(project, path).WriteProject();
@@ -39,7 +42,7 @@ namespace LORBEREX.Tests
 
         static void WriteTags(string file, float temperature)
         {
-            File.WriteAllText(file, "Plant.Tank.Level VT_R4 63.5\nPlant.Boiler.Temperature VT_R4 " + temperature + "\n");
+            File.WriteAllText(file, "Plant.Tank.Level VT_R4 63.5\nPlant.Pump.Running VT_BOOL 1\nPlant.Boiler.Temperature VT_R4 " + temperature + "\n");
             File.SetLastWriteTime(file, DateTime.Now.AddSeconds(temperature));
         }
 
@@ -81,6 +84,11 @@ namespace LORBEREX.Tests
                 Ui.Run(() => form.TSMenuItemStopRecord.PerformClick());
                 Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.DISCONNECT && form.CurrentSrcOpState == SrcOpState.DISCONNECT));
                 Assert.Equal(3, Ui.CountRows(mdb, "group_definition"));
+                // A true boolean (read as -1) is written as 1; an analog value as it was read.
+                DataTable tagRows = DatabaseTests.AccessRows(mdb, "tag_data"), alarmRows = DatabaseTests.AccessRows(mdb, "alarm_data");
+                Assert.Equal(new object[] { "1" }, tagRows.Select("MachineID = 'Plant.Pump.Running'").Select(r => r["COUNTER"]).Distinct());
+                Assert.Equal(new object[] { "63.5" }, tagRows.Select("MachineID = 'Plant.Tank.Level'").Select(r => r["COUNTER"]).Distinct());
+                Assert.Equal(new object[] { "1" }, alarmRows.Select("MachineID = 'Plant.Pump.Running'").Select(r => r["Message"]).Distinct());
                 Assert.True(Ui.Run(() => form.TSMenuItemStartRecord.Enabled));
             }
             finally

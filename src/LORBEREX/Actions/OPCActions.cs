@@ -554,6 +554,7 @@ namespace LORBEREX.Actions
                         if ((string)aIO.dataTypeLists[conditionIndex] == "VT_BOOL" &&
                             alarmModel.Value != 0)
                             alarmModel.Value = 1;
+                        alarmModel.Msg = alarmModel.Value.ToString();
 
                         float alarm_value = alarmModel.Value;
                         string operName = aIO.conditionList[conditionIndex].Operator;
@@ -663,6 +664,7 @@ namespace LORBEREX.Actions
                         if (grpIO.dataTypeLists[tagIndex] == "VT_BOOL" &&
                             tagModel.Value != 0)
                             tagModel.Value = 1;
+                        tagModel.Msg = tagModel.Value.ToString();
 
                         // OPC Group Tag Data의 Data Base에 Data 저장
                         Queue_Write_TagValueModel.Enqueue(tagModel); // 외부에서 넣어주는 Thread Queue Sender
