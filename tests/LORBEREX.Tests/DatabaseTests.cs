@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using LORBEREX.Actions;
 using LORBEREX.Controls;
 using LORBEREX.Dialogs;
+using Mono.Data.Sqlite;
 using PluginCore.Localization;
 using ProjectManager.Projects.JS;
 using Xunit;
@@ -135,6 +136,14 @@ namespace LORBEREX.Tests
         static string ActiveDb(MainForm form)
         {
             return Ui.Run(() => form.Controls.OfType<StatusStrip>().First().Items.Cast<ToolStripItem>().Last().Text);
+        }
+
+        /// <summary>
+        /// The Access size check runs once a minute; here every second.
+        /// </summary>
+        static void CheckEverySecond(DataCollector collector)
+        {
+            ((System.Timers.Timer)typeof(DataCollector).GetField("accessSizeCheckTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(collector)).Interval = 1000;
         }
 
         static MsAccessDbConnSetting Backup(string dir)
@@ -285,8 +294,7 @@ namespace LORBEREX.Tests
             try
             {
                 DataCollector collector = new DataCollector();
-                // The size check runs once a minute; here every second.
-                ((System.Timers.Timer)typeof(DataCollector).GetField("accessSizeCheckTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(collector)).Interval = 1000;
+                CheckEverySecond(collector);
                 collector.RegisterGroup(Group());
                 string file = Directory.GetFiles(dir, "small*.mdb").Single(f => !f.Contains("_Tmp"));
                 string tmp = Directory.GetFiles(dir, "small*_Tmp.mdb").Single();
@@ -306,6 +314,97 @@ namespace LORBEREX.Tests
                 Assert.Equal(kept.Length, AccessRows(tmp, "tag_data").Rows.Count);
                 collector.StopCollection();
                 Assert.False(File.Exists(tmp));
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+
+        [Fact]
+        public void FullAccessFileGoesOnInANewFileWithTheGroupsOfTheRecording()
+        {
+            string dir = Ui.TempDir();
+            string path = OpcRecordingTests.WriteProject(dir);
+            MainForm form = Ui.StartMainForm(SrcOpType.OPC);
+            DataViewerForm viewer = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    form.OpenProject(path);
+                    MsAccessDbConnSetting access = (MsAccessDbConnSetting)((DatabaseProject)form.CurrentProject).PrimaryDbConnSetting;
+                    access.MaxMBFileSize = 1;
+                    access.FileFullNewDbFileEnabled = true;
+                    form.TSMenuItemStartRecord.PerformClick();
+                });
+                Func<string[]> files = () => Directory.GetFiles(dir, "opclog*.mdb").Where(f => !f.Contains("_Tmp")).OrderBy(f => f).ToArray();
+                Assert.True(Ui.WaitFor(() => files().Length == 1 && Ui.CountRows(files()[0], "tag_data") > 0));
+                object actions = typeof(MainForm).GetField("opcActions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                CheckEverySecond((DataCollector)typeof(OPCActions).GetField("dbCollector", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(actions));
+                // A new file is named by the second it is made in; then the file in use is filled past its limit.
+                Thread.Sleep(1000);
+                using (SqliteConnection connection = new SqliteConnection("Data Source=" + files()[0]))
+                {
+                    connection.Open();
+                    new SqliteCommand("CREATE TABLE filler (x BLOB); INSERT INTO filler VALUES (zeroblob(1100000))", connection).ExecuteNonQuery();
+                }
+                string next = null;
+                Assert.True(Ui.WaitFor(() => (next = files().Skip(1).FirstOrDefault()) != null &&
+                    Messages(form).Contains(string.Format(TextHelper.GetString("Info.DbConnSuccess"), "MS Access : " + Path.GetFileName(next))), 30000));
+                Assert.True(Ui.WaitFor(() => Ui.CountRows(next, "tag_data") > 0));
+                Ui.Run(() => form.TSMenuItemStopRecord.PerformClick());
+                Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.DISCONNECT));
+
+                Assert.Equal(new[] { "Alarm01", "Group01", "Group02" },
+                    AccessRows(next, "group_definition").Rows.Cast<DataRow>().Select(r => (string)r["GroupName"]).OrderBy(g => g));
+                Ui.Run(() => form.TSMenuItemDataView.PerformClick());
+                viewer = Ui.OpenForm<DataViewerForm>();
+                ComboBox groups = (ComboBox)viewer.Controls.Find("groupComboBox", true).Single();
+                Assert.True(Ui.Run(() =>
+                {
+                    viewer.OpenDatabase(next);
+                    groups.SelectedItem = "Group01";
+                    return viewer.Query();
+                }) > 0);
+            }
+            finally
+            {
+                if (viewer != null) Ui.Run(() => viewer.Close());
+                Ui.Close(form);
+            }
+        }
+
+        [Fact]
+        public void FullDiskDeletesAnOlderFileButNotTheFileInUse()
+        {
+            string dir = Ui.TempDir();
+            string older = Path.Combine(dir, "hd_2020.mdb");
+            File.WriteAllText(older, "");
+            File.SetLastWriteTime(older, new DateTime(2020, 1, 1));
+            MsAccessDbConnSetting setting = new MsAccessDbConnSetting("hd") { Location = dir, MaxMBFileSize = 100, MinMBDiskFreeSpace = 1L << 40, HDFullDelOldDbEnabled = true };
+            MainForm form = OpenProject(dir, setting, null);
+            try
+            {
+                DataCollector collector = new DataCollector();
+                CheckEverySecond(collector);
+                collector.RegisterGroup(Group());
+                string file = Directory.GetFiles(dir, "hd*.mdb").Single(f => f != older && !f.Contains("_Tmp"));
+                string stopped = TextHelper.GetString("Info.StopByHDUsedup");
+                int second = 0;
+                // Each check deletes the oldest file of the name, until only the file in use is left.
+                Writing(60, () =>
+                {
+                    while (File.Exists(file) && !Messages(form).Contains(stopped))
+                    {
+                        collector.TypeTagData(Tag(second++));
+                        Thread.Sleep(100);
+                    }
+                });
+                Assert.Contains(string.Format(TextHelper.GetString("Info.DeleteOldMDB"), older), Messages(form));
+                Assert.False(File.Exists(older));
+                Assert.True(File.Exists(file));
+                collector.StopCollection();
             }
             finally
             {

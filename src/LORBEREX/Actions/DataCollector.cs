@@ -658,10 +658,9 @@ namespace LORBEREX.Actions
                                 }
                             }                                
                         }
-                        // The oldest file is deleted unless its full name equals the actor's
-                        // FileName. Otherwise the code falls back to truncating when that is
-                        // enabled.
-                        if (!oldestfile.FullName.Equals(accessDbActor.FileName))
+                        // The oldest file is deleted unless it is the file in use. Otherwise the
+                        // code falls back to truncating when that is enabled.
+                        if (!oldestfile.Name.Equals(accessDbActor.FileName))
                         {
                             string info = string.Format(TextHelper.GetString("Info.DeleteOldMDB"), oldestfile.FullName);
                             Globals.MainForm.OutputMsgList.AddMsgByTime(info);

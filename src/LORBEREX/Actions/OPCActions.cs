@@ -206,6 +206,42 @@ namespace LORBEREX.Actions
             execState_StartProc = ExecState.INIT;
         }
 
+        /// <summary>
+        /// Registers the project's groups and tags in the database: at start, and again in each
+        /// new Access file.
+        /// </summary>
+        private void Register()
+        {
+            // 데이터 로그 Group & Tag 등록
+            foreach (ProjectManager.Projects.JS.GroupView item in dProject.groupLists)
+            {
+                // The second argument marks the group kind: 0 is a data-log group and 1 is an
+                // alarm group. int.Parse throws if updateRate is not an integer, which would end
+                // this thread before the workers start.
+                GroupModel grpModel = new GroupModel(item.name, 0, int.Parse(item.updateRate), item.description, startDate);
+                dbCollector.RegisterGroup(grpModel.ToSQLString());
+
+                foreach (ProjectManager.Projects.JS.ChannelData Channel in item.channelList)
+                {
+                    TagModel tagModel = new TagModel(item.name, Channel.topic, Channel.nickname, Channel.ioType, Channel.plantNo, Channel.itemNo, Channel.description, Channel.description2, Channel.description3, Channel.description4, startDate);
+                    dbCollector.RegisterTag(tagModel.ToSQLString());
+                }
+            }
+
+            // 알람 로그 Group & Tag 등록
+            foreach (ProjectManager.Projects.JS.GroupView item in dProject.alarmLists)
+            {
+                GroupModel grpModel = new GroupModel(item.name, 1, int.Parse(item.updateRate), item.description, startDate);
+                dbCollector.RegisterGroup(grpModel.ToSQLString());
+
+                foreach (ProjectManager.Projects.JS.ChannelData Channel in item.channelList)
+                {
+                    TagModel tagModel = new TagModel(item.name, Channel.topic, Channel.nickname, Channel.ioType, Channel.plantNo, Channel.itemNo, Channel.description, Channel.description2, Channel.description3, Channel.description4, startDate);
+                    dbCollector.RegisterTag(tagModel.ToSQLString());
+                }
+            }
+        }
+
         // Thread에 의해서 처음 시작 한다. - 모든 Logging을 시작 하기 전 모든 필요 세팅 정보를 초기화 한다.
         private void Process_Start()
         {
@@ -274,6 +310,7 @@ namespace LORBEREX.Actions
             // DataBaes 제어 인터페이스 생성 과 동시에 DataBase 테이블도 생성 및 초기화
             Globals.MainForm.UI_SetDatabaseState(DatabaseState.CONNECT);
             dbCollector = new DataCollector(); // New DataCollector()--> CreateNewDataBase()
+            dbCollector.GroupAndTagIsNeeded += (sender, e) => Register();
 
             // 로깅에 추가된 Group & Tag 정보를 DataBase에 기록
             DateTime curDate = DateTime.Now; // Group & Tag 각각의 Time-Stamp는 dateTime이 다를 수가 있음
@@ -284,34 +321,7 @@ namespace LORBEREX.Actions
 
             Globals.MainForm.UI_SetDatabaseState(DatabaseState.WRITE);
 
-            // 데이터 로그 Group & Tag 등록
-            foreach (ProjectManager.Projects.JS.GroupView item in dProject.groupLists)
-            {
-                // The second argument marks the group kind: 0 is a data-log group and 1 is an
-                // alarm group. int.Parse throws if updateRate is not an integer, which would end
-                // this thread before the workers start.
-                GroupModel grpModel = new GroupModel(item.name, 0, int.Parse(item.updateRate), item.description, curDate);
-                dbCollector.RegisterGroup(grpModel.ToSQLString());
-
-                foreach (ProjectManager.Projects.JS.ChannelData Channel in item.channelList)
-                {
-                    TagModel tagModel = new TagModel(item.name, Channel.topic, Channel.nickname, Channel.ioType, Channel.plantNo, Channel.itemNo, Channel.description, Channel.description2, Channel.description3, Channel.description4, curDate);
-                    dbCollector.RegisterTag(tagModel.ToSQLString());
-                }
-            }
-
-            // 알람 로그 Group & Tag 등록
-            foreach (ProjectManager.Projects.JS.GroupView item in dProject.alarmLists)
-            {
-                GroupModel grpModel = new GroupModel(item.name, 1, int.Parse(item.updateRate), item.description, curDate);
-                dbCollector.RegisterGroup(grpModel.ToSQLString());
-
-                foreach (ProjectManager.Projects.JS.ChannelData Channel in item.channelList)
-                {
-                    TagModel tagModel = new TagModel(item.name, Channel.topic, Channel.nickname, Channel.ioType, Channel.plantNo, Channel.itemNo, Channel.description, Channel.description2, Channel.description3, Channel.description4, curDate);
-                    dbCollector.RegisterTag(tagModel.ToSQLString());
-                }
-            }
+            Register();
             //-------------------------------------------------------------//
 
             //-------------------------------------------------------------//

@@ -155,6 +155,17 @@ namespace LORBEREX.Actions
             this.execState_StartProc = ExecState.INIT;
         }
 
+        /// <summary>
+        /// Registers the two groups in the database: at start, and again in each new Access file.
+        /// </summary>
+        void Register()
+        {
+            Model.GroupModel groupModel = new Model.GroupModel("CRPT", 0, 0, "Periodic Report Group", _startDate);
+            dbCollector.RegisterGroup(groupModel.ToSQLString());
+            groupModel = new Model.GroupModel("ALARM", 1, 0, "Alarm Event Group", _startDate);
+            dbCollector.RegisterGroup(groupModel.ToSQLString());
+        }
+
         void Process_Start()
         {
             this.execState_StartProc = ExecState.START;
@@ -207,6 +218,7 @@ namespace LORBEREX.Actions
             Globals.MainForm.UI_SetDatabaseState(DatabaseState.CONNECT);
 
             this.dbCollector = new DataCollector();
+            this.dbCollector.GroupAndTagIsNeeded += (sender, e) => Register();
 
             DateTime now = DateTime.Now;
             // Milliseconds are removed so the start date stored with each group and record has
@@ -215,10 +227,7 @@ namespace LORBEREX.Actions
             _startDate = now;
 
             Globals.MainForm.UI_SetDatabaseState(DatabaseState.WRITE);
-            Model.GroupModel groupModel = new Model.GroupModel("CRPT", 0, 0, "Periodic Report Group", now);
-            dbCollector.RegisterGroup(groupModel.ToSQLString());
-            groupModel = new Model.GroupModel("ALARM", 1, 0, "Alarm Event Group", now);
-            dbCollector.RegisterGroup(groupModel.ToSQLString());
+            Register();
             }
             ifTimer = true;
 
