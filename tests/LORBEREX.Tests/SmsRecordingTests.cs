@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -90,6 +91,12 @@ namespace LORBEREX.Tests
                 Receive(inbox, "+886912345678", WithCheckCode("ALARM;1;S2;20261214;101600;Door open"));
                 Receive(inbox, "+886912345678", "CRPT;1;S3;20261214;101700;DI,1;DO,1;AI,1;AO,1;CT,1(00)");
                 Receive(inbox, "+886900000000", WithCheckCode("ALARM;1;S4;20261214;101800;Other sender"));
+                // A two-character type, an empty station and a message without the "ALARM;" prefix.
+                Receive(inbox, "+886912345678", WithCheckCode("CRPT;DI;S5;20261214;101900;DI,0000000000000011;DO,0000000000000010;AI,+00100.12;AO,-00500.25;CT,00000002"));
+                Receive(inbox, "+886912345678", WithCheckCode("ALARM;AB;S6;20261214;101900;Pump stop"));
+                Receive(inbox, "+886912345678", WithCheckCode("ALARM;1;;20261214;102000;Valve shut"));
+                Receive(inbox, "+886912345678", WithCheckCode("ALARM;;20261214;102100;Fire"));
+                Receive(inbox, "+886912345678", WithCheckCode(";20261214;102200;Smoke"));
 
                 Assert.True(Ui.WaitFor(() => form.SMSTree.MIDMap.Keys.Any(k => k.StartsWith("CRPT;")) && form.SMSTree.MIDMap.Keys.Any(k => k.StartsWith("ALARM;"))));
                 Assert.True(Ui.WaitFor(() => Directory.GetFiles(inbox).Length == 0));
@@ -102,7 +109,10 @@ namespace LORBEREX.Tests
 
                 Assert.True(Ui.WaitFor(() => form.label11.Text == "Registered" && form.label6.Text == "Initializing success..."));
                 string mdb = Directory.GetFiles(dir, "smslog*.mdb").Single(f => !f.Contains("_Tmp"));
-                Assert.True(Ui.WaitFor(() => Ui.CountRows(mdb, "tag_data") == 1 && Ui.CountRows(mdb, "alarm_data") == 1));
+                Assert.True(Ui.WaitFor(() => Ui.CountRows(mdb, "tag_data") == 2 && Ui.CountRows(mdb, "alarm_data") == 5));
+                Assert.Equal("0000000000000011", DatabaseTests.AccessRows(mdb, "tag_data").Select("MachineID = 'S5'").Single()["DI"]);
+                Assert.Equal(new[] { "Door open", "Fire", "Pump stop", "Smoke", "Valve shut" },
+                    DatabaseTests.AccessRows(mdb, "alarm_data").Rows.Cast<DataRow>().Select(r => (string)r["Message"]).OrderBy(m => m));
                 Ui.Run(() => form.TSMenuItemStopRecord.PerformClick());
                 Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.DISCONNECT));
             }

@@ -385,11 +385,11 @@ namespace LORBEREX.Actions
                         string timeStamp = stringList[3] + stringList[4];
 
                         DateTime tStamp = DateTime.ParseExact(timeStamp, "yyyyMMddHHmmss", provider);
-                        // The value starts after the fixed parts: "CRPT;"(5) + type and separators
-                        // + station + ";yyyyMMdd;HHmmss;". The constant 24 assumes a two-character
-                        // type, so for station "S1" the value starts at index 26. The offset uses
-                        // the original station text, taken before an empty station is renamed.
-                        string tagValue = msg.Substring(stringList[2].Length + 24);
+                        // The value starts after the fixed parts: "CRPT;"(5) + type + ";" +
+                        // station + ";yyyyMMdd;HHmmss;", so for type "1" and station "S1" it starts
+                        // at index 26. The offset uses the original station text, taken before an
+                        // empty station is renamed.
+                        string tagValue = msg.Substring(stringList[1].Length + stringList[2].Length + 23);
 
                         // ID為空時指定為Unknown
                         if (stringList[2] == "")
@@ -448,13 +448,12 @@ namespace LORBEREX.Actions
                         msgShow = stringList[1] + ";" + tStamp1.ToString("yyyy/MM/dd HH:mm:ss") + ";" + tagValue;
                         ReportIO.Show_RecvSMS(msgShow); // Show到ReportIOControl
 
-                        // In this layout stringList[2] is the date, not the station, so the key
-                        // changes whenever the date changes. Also, unlike the branch above, a null
-                        // prevMsg does not show the dialog.
-                        if (prevMsg == (tagDesc + ';' + stringList[2]))
+                        // The key is the description and the station. Unlike the branch above, a
+                        // null prevMsg does not show the dialog.
+                        if (prevMsg == (tagDesc + ';' + stringList[1]))
                         { CrptIO.ShowForm_RecvSMS(msgShow); }
 
-                        prevMsg = tagDesc + ';' + stringList[2];
+                        prevMsg = tagDesc + ';' + stringList[1];
                     }
                 }
                 else
@@ -487,13 +486,12 @@ namespace LORBEREX.Actions
 
 
 
-                            // The offset is "ALARM;"(6) + two-character type + separators +
-                            // ";yyyyMMdd;HHmmss;" = 23 + the station length, plus 2 as the inline
-                            // note says. The length used is that of the replacement station name
-                            // when the station was empty, so "unknown" moves the offset by 7.
-                            alarmMsg = msg.Substring(stationID.Length
+                            // The offset is "ALARM;"(6) + station + ";yyyyMMdd;HHmmss;" = 23 +
+                            // the station length, plus the type and its ";". The station's own
+                            // length is used, so an empty station counts 0, not "unknown".
+                            alarmMsg = msg.Substring(stringList[2].Length
                                             + 23
-                                            + 2); //";"+"["+"]"    
+                                            + stringList[1].Length + 1); //type + ";"
 
                             NameValueCollection settings = ConfigurationManager.AppSettings;
                             if (stringList[1] == null)
@@ -517,7 +515,7 @@ namespace LORBEREX.Actions
                                 stationID = stringList[1];
                             }
 
-                            alarmMsg = msg.Substring(stationID.Length
+                            alarmMsg = msg.Substring(stringList[1].Length
                                           + 23);
                         }
                         else if (stringList.Length >= 3 && (DateTime.TryParseExact(stringList[1] + stringList[2], "yyyyMMddHHmmss",
@@ -537,7 +535,7 @@ namespace LORBEREX.Actions
                             {
                                 stationID = stringList[1];
                             }
-                            alarmMsg = msg.Substring(stationID.Length
+                            alarmMsg = msg.Substring(stringList[1].Length
                                                     + 7);
                         }
                         else
@@ -564,7 +562,7 @@ namespace LORBEREX.Actions
                             {
                                 stationID = stringList[0];
                             }
-                            alarmMsg = msg.Substring(stationID.Length
+                            alarmMsg = msg.Substring(stringList[0].Length
                                                     + 17);
                         }
                         else
@@ -586,7 +584,7 @@ namespace LORBEREX.Actions
                                     stationID = stringList[0];
                                 }
 
-                                alarmMsg = msg.Substring(stationID.Length + 1);
+                                alarmMsg = msg.Substring(stringList[0].Length + 1);
 
                             }
                             else if (stringList.Length == 2)
@@ -600,7 +598,7 @@ namespace LORBEREX.Actions
                                     stationID = stringList[0];
                                 }
 
-                                alarmMsg = msg.Substring(stationID.Length + 1);
+                                alarmMsg = msg.Substring(stringList[0].Length + 1);
                             }
                             else
                             {
@@ -1076,11 +1074,11 @@ namespace LORBEREX.Actions
 
             if (ConncetType == "USB")
             {
-                SendAT_strings_com = SendAT_strings_ATPort + ",\"usbat\"";
+                SendAT_strings_com = SendAT_strings_ATPort + ",\"usbat\"\r";
             }
             else
             {
-                SendAT_strings_com = SendAT_strings_ATPort + ",\"uart1\"";
+                SendAT_strings_com = SendAT_strings_ATPort + ",\"uart1\"\r";
             }
 
 
@@ -1128,7 +1126,7 @@ namespace LORBEREX.Actions
             try
             {
                 // Each character is cast to a single byte, which is enough for this ASCII-only
-                // command. No line terminator is appended.
+                // command, ended by the carriage return the modem needs to run it.
                 byte[] msg_byte = new byte[SendATLen_1];
                 for (int i = 0; i < SendATLen_1; i++)
                 {
