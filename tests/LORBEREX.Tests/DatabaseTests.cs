@@ -344,11 +344,7 @@ namespace LORBEREX.Tests
                 CheckEverySecond((DataCollector)typeof(OPCActions).GetField("dbCollector", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(actions));
                 // A new file is named by the second it is made in; then the file in use is filled past its limit.
                 Thread.Sleep(1000);
-                using (SqliteConnection connection = new SqliteConnection("Data Source=" + files()[0]))
-                {
-                    connection.Open();
-                    new SqliteCommand("CREATE TABLE filler (x BLOB); INSERT INTO filler VALUES (zeroblob(1100000))", connection).ExecuteNonQuery();
-                }
+                Fill(files()[0]);
                 string next = null;
                 Assert.True(Ui.WaitFor(() => (next = files().Skip(1).FirstOrDefault()) != null &&
                     Messages(form).Contains(string.Format(TextHelper.GetString("Info.DbConnSuccess"), "MS Access : " + Path.GetFileName(next))), 30000));
@@ -390,9 +386,10 @@ namespace LORBEREX.Tests
                 CheckEverySecond(collector);
                 collector.RegisterGroup(Group());
                 string file = Directory.GetFiles(dir, "hd*.mdb").Single(f => f != older && !f.Contains("_Tmp"));
+                string tmp = Directory.GetFiles(dir, "hd*_Tmp.mdb").Single();
                 string stopped = TextHelper.GetString("Info.StopByHDUsedup");
                 int second = 0;
-                // Each check deletes the oldest file of the name, until only the file in use is left.
+                // Each check deletes the oldest file of the name, until only the files in use are left.
                 Writing(60, () =>
                 {
                     while (File.Exists(file) && !Messages(form).Contains(stopped))
@@ -404,7 +401,117 @@ namespace LORBEREX.Tests
                 Assert.Contains(string.Format(TextHelper.GetString("Info.DeleteOldMDB"), older), Messages(form));
                 Assert.False(File.Exists(older));
                 Assert.True(File.Exists(file));
+                Assert.True(File.Exists(tmp));
                 collector.StopCollection();
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+
+        static void Fill(string mdb)
+        {
+            using (SqliteConnection connection = new SqliteConnection("Data Source=" + mdb))
+            {
+                connection.Open();
+                new SqliteCommand("CREATE TABLE filler (x BLOB); INSERT INTO filler VALUES (zeroblob(1100000))", connection).ExecuteNonQuery();
+            }
+        }
+
+        [Fact]
+        public void FullFileWithTooFewRowsToDeleteStopsWriting()
+        {
+            string dir = Ui.TempDir();
+            MsAccessDbConnSetting setting = new MsAccessDbConnSetting("few") { Location = dir, MaxMBFileSize = 1, MinMBDiskFreeSpace = 1, FileFullDelRecordsEnabled = true };
+            MainForm form = OpenProject(dir, setting, null);
+            try
+            {
+                DataCollector collector = new DataCollector();
+                CheckEverySecond(collector);
+                collector.RegisterGroup(Group());
+                Fill(Directory.GetFiles(dir, "few*.mdb").Single(f => !f.Contains("_Tmp")));
+                string stopped = TextHelper.GetString("Info.MDBStopByFileSize");
+                int second = 0;
+                // Under ten rows there is no tenth to delete: the rule cannot be met and writing stops.
+                Writing(60, () =>
+                {
+                    while (!Messages(form).Contains(stopped))
+                    {
+                        collector.TypeTagData(Tag(second++));
+                        Thread.Sleep(100);
+                    }
+                });
+                collector.StopCollection();
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+
+        [Fact]
+        public void AccessFilesAreReopenedOncePerCloseTick()
+        {
+            string dir = Ui.TempDir();
+            MainForm form = OpenProject(dir, new MsAccessDbConnSetting("reopen") { Location = dir, MaxMBFileSize = 100, MinMBDiskFreeSpace = 1 }, null);
+            try
+            {
+                DataCollector collector = new DataCollector();
+                System.Timers.Timer close = (System.Timers.Timer)typeof(DataCollector).GetField("accessFileCloseTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(collector);
+                close.Interval = 1000;
+                collector.RegisterGroup(Group());
+                Thread.Sleep(1500);
+                close.Interval = 3600000;
+                int opened = 0;
+                foreach (string actor in new[] { "primaryDbActor", "accessTempDbActor" })
+                {
+                    object dbActor = typeof(DataCollector).GetField(actor, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(collector);
+                    System.Data.Common.DbConnection connection = (System.Data.Common.DbConnection)typeof(DBActor).GetField("dbConnection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dbActor);
+                    connection.StateChange += (sender, e) => { if (e.CurrentState == ConnectionState.Open) Interlocked.Increment(ref opened); };
+                }
+                for (int i = 0; i < 10; i++) collector.TypeTagData(Tag(i));
+                Assert.Equal(1, opened);
+                collector.StopCollection();
+            }
+            finally
+            {
+                Ui.Close(form);
+            }
+        }
+
+        [Fact]
+        public void FullBackupFileGoesOnInANewFileAndTheServerComesBackAsPrimary()
+        {
+            string sqlDir = SqlDir();
+            using (Catalog catalog = new Catalog("logdb")) catalog.Tables();
+            string dir = Ui.TempDir();
+            MsAccessDbConnSetting backup = new MsAccessDbConnSetting("backup") { Location = dir, MaxMBFileSize = 1, MinMBDiskFreeSpace = 1, FileFullNewDbFileEnabled = true };
+            MainForm form = OpenProject(dir, SqlSetting(), backup);
+            try
+            {
+                DataCollector collector = new DataCollector();
+                CheckEverySecond(collector);
+                collector.TypeTagData(Tag(0));
+                Directory.Move(sqlDir, sqlDir + ".down");
+                collector.TypeTagData(Tag(1));
+                string full = Directory.GetFiles(dir, "backup*.mdb").Single(f => !f.Contains("_Tmp"));
+                Fill(full);
+                string next = null;
+                int second = 2;
+                Writing(60, () =>
+                {
+                    while ((next = Directory.GetFiles(dir, "backup*.mdb").FirstOrDefault(f => f != full && !f.Contains("_Tmp"))) == null)
+                    {
+                        collector.TypeTagData(Tag(second++));
+                        Thread.Sleep(100);
+                    }
+                });
+
+                ServerBackAndCopy(form, collector, sqlDir, Tag(second));
+                Assert.Equal(SqlServer, ActiveDb(form));
+                collector.StopCollection();
+                Assert.Contains(Start.AddSeconds(second).ToString("HHmmss"), SqlRows("tag_data").Rows.Cast<DataRow>().Select(r => (string)r["Update_Time"]));
             }
             finally
             {

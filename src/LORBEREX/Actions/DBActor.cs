@@ -352,11 +352,12 @@ namespace LORBEREX.Actions
 				// Execute methods.
 				if (this.isconnected == true)
 				{
-					IDataReader datareader;
-					datareader = this.dbCommand.ExecuteReader();
-					// Load reads the reader to the end and closes it. On failure the table is
-					// cleared, so earlier rows in a reused table are lost.
-					datatable.Load(datareader);
+					using (IDataReader datareader = this.dbCommand.ExecuteReader())
+					{
+						// Load reads the reader to the end and closes it. On failure the table is
+						// cleared, so earlier rows in a reused table are lost.
+						datatable.Load(datareader);
+					}
 				}
 			}
 			catch (Exception e)

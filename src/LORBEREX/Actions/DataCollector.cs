@@ -113,6 +113,11 @@ namespace LORBEREX.Actions
                         // actor kept and the main actor returned.
                         tempAccessDbActor.CreateAndConnectDB(accessSettings.Dbname + dateStr + "_Tmp", accessSettings.Location);
                         primaryAccessDbActor.CreateAndConnectDB(accessSettings.Dbname + dateStr, accessSettings.Location);   
+                        if (accessTempDbActor != null)
+                        {
+                            ((MSAccessDBActor)accessTempDbActor).DeleteDBFile();
+                            accessTempDbActor.Dispose();
+                        }
                         accessTempDbActor = tempAccessDbActor;
 
                         dbActor = (DBActor)primaryAccessDbActor;
@@ -302,6 +307,7 @@ namespace LORBEREX.Actions
                                 accessTempDbActor.DisconnectDatabase();
                                 accessTempDbActor.ResumeConnectDatabase();
                             }
+                            isAccessClosable = false;
                         }                        
 
                         // Every record is also written to the temp Access file, alongside the main
@@ -327,6 +333,10 @@ namespace LORBEREX.Actions
                             {
                                 //set bulkCopyDbActor state to Running before start, avoid to write new data to this access file
                                 dataExportState = BulkCopyState.Running;
+
+                                // This is cleared when a primary write fails, which makes
+                                // ExportTableData abort. It is set before the thread starts.
+                                isBulkCopyRunable = true;
                                 
                                 //data transfer between two DataActors
                                 bulkCopyThread = new Thread(new ThreadStart(this.BulkCopyToServer));
@@ -334,10 +344,6 @@ namespace LORBEREX.Actions
                                 bulkCopyThread.Priority = ThreadPriority.Normal;
                                 bulkCopyThread.Name = "bulkCopy";                               
                                 bulkCopyThread.Start();
-
-                                // This is cleared when a primary write fails, which makes
-                                // ExportTableData abort.
-                                isBulkCopyRunable = true;
                             }
                         }
                     }
@@ -579,7 +585,14 @@ namespace LORBEREX.Actions
                         // InitialDbActor creates a file with a new timestamp suffix, leaving the
                         // full file on disk.
                         DBActor newDbActor = InitialDbActor(ref accessSetting, true);
-                        primaryDbActor = newDbActor;
+                        if (object.ReferenceEquals(accessDbActor, secondaryDbActor))
+                        {
+                            secondaryDbActor = newDbActor;
+                        }
+                        else
+                        {
+                            primaryDbActor = newDbActor;
+                        }
 
                         // The new file starts empty, so listeners are asked to register groups and
                         // tags again.
@@ -658,9 +671,9 @@ namespace LORBEREX.Actions
                                 }
                             }                                
                         }
-                        // The oldest file is deleted unless it is the file in use. Otherwise the
-                        // code falls back to truncating when that is enabled.
-                        if (!oldestfile.Name.Equals(accessDbActor.FileName))
+                        // The oldest file is deleted unless it is the file in use or its _Tmp copy.
+                        // Otherwise the code falls back to truncating when that is enabled.
+                        if (!oldestfile.Name.Equals(accessDbActor.FileName) && !oldestfile.Name.Equals(((MSAccessDBActor)accessTempDbActor).FileName))
                         {
                             string info = string.Format(TextHelper.GetString("Info.DeleteOldMDB"), oldestfile.FullName);
                             Globals.MainForm.OutputMsgList.AddMsgByTime(info);
@@ -726,13 +739,17 @@ namespace LORBEREX.Actions
                 {
                     maxdatetimeStr = accessDbActor.GetTopTenPercentMaxDateTime();
 
-                    // When no cutoff time comes back, nothing is deleted in this pass. The size is
-                    // still re-read below.
+                    // When no cutoff time comes back, nothing is left to delete and the rules
+                    // cannot be met, which lets the program stop.
                     if (!string.IsNullOrEmpty(maxdatetimeStr))
                     {
                         maxdatetimeStr = "'" + maxdatetimeStr + "'";
                         accessDbActor.TruncateFile(maxdatetimeStr);
                         ((MSAccessDBActor)accessTempDbActor).TruncateFile(maxdatetimeStr);
+                    }
+                    else
+                    {
+                        return false;
                     }
 
                     // Refresh is needed because FileInfo caches the length from when it was
@@ -988,7 +1005,7 @@ namespace LORBEREX.Actions
         private void ExportTableData(string tablename, SqlBulkCopy bcp)
         {
             // A separate actor built from the secondary one is used for reading and deleting
-            // during the export. It is disposed at the end of a non-empty table.
+            // during the export. It is disposed at the end of the table.
             DBActor msAccessActor = new MSAccessDBActor((MSAccessDBActor)secondaryDbActor);
 
             double totalcount = msAccessActor.RecordsTotalCount(tablename);
@@ -1074,10 +1091,9 @@ namespace LORBEREX.Actions
                                 // along with it.
                                 if (repetitiveKeyColumnsName.Contains(dc.ColumnName))
                                 {
-                                    // The " AND " separator is left out only when the matching
-                                    // column is at index 0 of the table. Key columns at other
-                                    // positions always get the prefix.
-                                    if (dt.Columns.IndexOf(dc) != 0)
+                                    // The " AND " separator goes before every key column but the
+                                    // first one written.
+                                    if (cmdTxt != "")
                                     {
                                         cmdTxt += " AND ";
                                     }
@@ -1108,9 +1124,9 @@ namespace LORBEREX.Actions
 
                 dt.Dispose();
                 dt = null;
-                msAccessActor.Dispose();
-                msAccessActor = null;
             }
+            msAccessActor.Dispose();
+            msAccessActor = null;
         }
         #endregion
         #region Event handle Helper Methods

@@ -263,6 +263,7 @@ namespace LORBEREX.Actions
 			{
 				var warn = TextHelper.GetString("Info.CompactMDBError");
 				Globals.MainForm.OutputMsgList.AddMsgByTime(warn + "\r\nMessage: " + e.Message);
+				this.ResumeConnectDatabase();
 			}
 		}
 

@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using PluginCore.Localization;
 using System.Data.OleDb;
+using System.Globalization;
 
 namespace LORBEREX.Actions
 {
@@ -169,9 +170,10 @@ namespace LORBEREX.Actions
 						{
 							case "Int32":
 							case "Double":
-								// A null cell value throws here, and the exception ends the export
-								// of the remaining rows.
-								rowstr += strtmp + cell.Value.ToString();
+								// An empty value is written as NULL, a number in the invariant
+								// culture so that its decimal point is not read as a separator.
+								string number = Convert.ToString(cell.Value, CultureInfo.InvariantCulture);
+								rowstr += strtmp + (number == "" ? "NULL" : number);
 								break;
 							case "DateTime":
 								rowstr += strtmp + @"'" + cell.FormattedValue.ToString().Replace("'", "''") + @"'";

@@ -67,7 +67,7 @@ namespace LORBEREX.Actions
             // Identifiers go through bracket quoting and file paths through quote doubling, so a
             // name holding "]" or "'" still forms one valid statement. Files sit in the current
             // directory, e.g. sms_db gives sms_dbData.mdf and sms_dbLog.ldf.
-            string strCommand = "CREATE DATABASE " + QuoteIdentifier(databaseName) + " ON PRIMARY (NAME = " + QuoteIdentifier(databaseName + "_Data") + ", FILENAME = '" + QuoteLiteral(fileBase + "Data.mdf") + "', SIZE = 10MB, MAXSIZE = 10MB, FILEGROWTH = 10%) " + "LOG ON (NAME = " + QuoteIdentifier(databaseName + "_Log") + ", FILENAME = '" + QuoteLiteral(fileBase + "Log.ldf") + "', SIZE = 5MB, MAXSIZE = 5MB, FILEGROWTH = 10%)";
+            string strCommand = "CREATE DATABASE " + QuoteIdentifier(databaseName) + " ON PRIMARY (NAME = " + QuoteIdentifier(databaseName + "_Data") + ", FILENAME = '" + QuoteLiteral(fileBase + "Data.mdf") + "', SIZE = 10MB, MAXSIZE = UNLIMITED, FILEGROWTH = 10%) " + "LOG ON (NAME = " + QuoteIdentifier(databaseName + "_Log") + ", FILENAME = '" + QuoteLiteral(fileBase + "Log.ldf") + "', SIZE = 5MB, MAXSIZE = UNLIMITED, FILEGROWTH = 10%)";
             if (!(Directory.Exists(cpath)))
             {
                 Directory.CreateDirectory(cpath);
@@ -329,9 +329,8 @@ namespace LORBEREX.Actions
                 {
                     for (int j = startColIndex; j < colCount; j++)
                     {
-                        // Rows are indexed in storage order; the DefaultView sort set by the
-                        // caller does not affect Rows[i].
-                        if (!object.Equals(tableA.Rows[i][j], tableB.Rows[i][j]))
+                        // Rows are compared in the order of the DefaultView sort set by the caller.
+                        if (!object.Equals(tableA.DefaultView[i][j], tableB.DefaultView[i][j]))
                         {
                             isEqual = false;
                             return false;
