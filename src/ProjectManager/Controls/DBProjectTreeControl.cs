@@ -509,15 +509,14 @@ namespace ProjectManager.Controls
                 this.Description2 = description2;
                 string description = description2;
                 // A description like "> 50" splits at the first space into operator ">" and value
-                // 50; an unparsable number clears the operator and sets -9999. A description
-                // starting with an operator but holding no space makes IndexOf return -1 and
-                // Substring throw.
+                // 50; an unparsable number, or no space at all (">50"), clears the operator and
+                // sets -9999.
                 if (description.StartsWith("=") || description.StartsWith(">") || description.StartsWith("<"))
                 {
                     int n = description.IndexOf(' ');
-                    cpOperator = description.Substring(0, n);
+                    cpOperator = n < 0 ? description : description.Substring(0, n);
                     float value;
-                    if (float.TryParse(description.Substring(n + 1), out value))
+                    if (n >= 0 && float.TryParse(description.Substring(n + 1), out value))
                         cpValue = value;
                     else
                     {
