@@ -27,6 +27,7 @@ namespace ProjectManager.Controls
         private System.Drawing.Drawing2D.LinearGradientBrush groupBrush;
         private System.Drawing.Drawing2D.LinearGradientBrush alarmGroupBrush;
         private bool isShowTreeColumns;
+        private Font projectNodeFont = new Font("Tahoma", 11.25F, FontStyle.Bold);
 
 		#endregion
 
@@ -206,6 +207,8 @@ namespace ProjectManager.Controls
             {
                 Rectangle r = new Rectangle(0, 0, 1, e.RowRect.Height);
 
+                groupBrush.Dispose();
+                alarmGroupBrush.Dispose();
                 groupBrush = new System.Drawing.Drawing2D.LinearGradientBrush(r, Color.LightCyan, Color.LightSkyBlue, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                 alarmGroupBrush = new System.Drawing.Drawing2D.LinearGradientBrush(r, Color.LemonChiffon, Color.Gold, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 
@@ -222,7 +225,7 @@ namespace ProjectManager.Controls
         {
             if (e.Node.Tag is DBProjectNode)
             {
-                e.Font = new Font("Tahoma", 11.25F, FontStyle.Bold);
+                e.Font = projectNodeFont;
             }
         }
 

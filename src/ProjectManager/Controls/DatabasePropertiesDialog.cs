@@ -138,6 +138,14 @@ namespace ProjectManager.Controls
             {
                 components.Dispose();
             }
+            if (disposing && groupBrush != null)
+            {
+                groupBrush.Dispose();
+                alarmGroupBrush.Dispose();
+                conditionBrush.Dispose();
+                BG_topicBrush.Dispose();
+                BG_conditionBrush.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -2241,8 +2249,8 @@ namespace ProjectManager.Controls
             writer.Indentation = 1;
             writer.IndentChar = '\t';
 
-            // Any write error is swallowed, so the file may be left partial. The writer is still
-            // closed in finally.
+            // A write error is shown in an error box; the file may be left partial. The writer is
+            // still closed in finally.
             try {
                 writer.WriteStartElement("DataLogger");
                 writeMQSettings(writer);
@@ -2250,7 +2258,8 @@ namespace ProjectManager.Controls
                 writer.WriteEndElement();
                 writer.Flush();
             }
-            catch {
+            catch (Exception ex) {
+                PluginCore.Managers.ErrorManager.ShowError(ex);
             }
             finally {
                 writer.Close();
@@ -2330,8 +2339,8 @@ namespace ProjectManager.Controls
             DatabaseProject database = project as DatabaseProject;
             string pub = Path.Combine(database.Directory, "Pub_Set");
             string sub = Path.Combine(database.Directory, "Sub_Set");
-            StreamWriter wtPub = new StreamWriter(pub, false);
-            StreamWriter wtSub = new StreamWriter(sub, false);
+            using StreamWriter wtPub = new StreamWriter(pub, false);
+            using StreamWriter wtSub = new StreamWriter(sub, false);
             if (wtPub == null || wtSub == null) return;
 
             // Pub_Set always holds one line: the project file name followed by "/alive".

@@ -136,7 +136,8 @@ namespace ProjectManager.Controls
         public virtual GroupNode AddAlarmGroupNode(string groupName, string description)
         {
             GroupNode node = AddGroupNode(groupName, description);
-            node.Image = Icons.Alarm.Img;
+            if (node != null)
+                node.Image = Icons.Alarm.Img;
             return node;
         }
 
