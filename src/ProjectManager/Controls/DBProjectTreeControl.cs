@@ -27,6 +27,7 @@ namespace ProjectManager.Controls
         private System.Drawing.Drawing2D.LinearGradientBrush groupBrush;
         private System.Drawing.Drawing2D.LinearGradientBrush alarmGroupBrush;
         private bool isShowTreeColumns;
+        private Font projectNodeFont = new Font("Tahoma", 11.25F, FontStyle.Bold);
 
 		#endregion
 
@@ -206,6 +207,8 @@ namespace ProjectManager.Controls
             {
                 Rectangle r = new Rectangle(0, 0, 1, e.RowRect.Height);
 
+                groupBrush.Dispose();
+                alarmGroupBrush.Dispose();
                 groupBrush = new System.Drawing.Drawing2D.LinearGradientBrush(r, Color.LightCyan, Color.LightSkyBlue, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                 alarmGroupBrush = new System.Drawing.Drawing2D.LinearGradientBrush(r, Color.LemonChiffon, Color.Gold, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 
@@ -222,7 +225,7 @@ namespace ProjectManager.Controls
         {
             if (e.Node.Tag is DBProjectNode)
             {
-                e.Font = new Font("Tahoma", 11.25F, FontStyle.Bold);
+                e.Font = projectNodeFont;
             }
         }
 
@@ -509,15 +512,14 @@ namespace ProjectManager.Controls
                 this.Description2 = description2;
                 string description = description2;
                 // A description like "> 50" splits at the first space into operator ">" and value
-                // 50; an unparsable number clears the operator and sets -9999. A description
-                // starting with an operator but holding no space makes IndexOf return -1 and
-                // Substring throw.
+                // 50; an unparsable number, or no space at all (">50"), clears the operator and
+                // sets -9999.
                 if (description.StartsWith("=") || description.StartsWith(">") || description.StartsWith("<"))
                 {
                     int n = description.IndexOf(' ');
-                    cpOperator = description.Substring(0, n);
+                    cpOperator = n < 0 ? description : description.Substring(0, n);
                     float value;
-                    if (float.TryParse(description.Substring(n + 1), out value))
+                    if (n >= 0 && float.TryParse(description.Substring(n + 1), out value))
                         cpValue = value;
                     else
                     {
