@@ -1,8 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using PluginCore.Localization;
+using PluginCore.Utilities;
 using ProjectManager.Projects.JS;
 using Xunit;
 
@@ -56,6 +59,27 @@ namespace LORBEREX.Tests
             Assert.True(access.FileFullDelRecordsEnabled);
             Assert.Equal("3", loaded.smsComSetting.comNo);
             Assert.Equal(new[] { "0912345678" }, loaded.simFilter.simNoList);
+        }
+
+        [Fact]
+        public void EncXmlWriterWritesTheWholeFilePlainOrEncodedFlushedOrNot()
+        {
+            string dir = Ui.TempDir();
+            foreach (bool encrypt in new[] { false, true })
+                foreach (int flushes in new[] { 0, 1, 2 })
+                {
+                    string path = Path.Combine(dir, encrypt + "-" + flushes + ".cnf");
+                    EncXmlWriter writer = new EncXmlWriter(path, Encoding.UTF8, encrypt);
+                    writer.WriteStartElement("project");
+                    writer.WriteAttributeString("name", "demo");
+                    writer.WriteEndElement();
+                    for (int i = 0; i < flushes; i++) writer.Flush();
+                    writer.Close();
+
+                    XmlDocument doc = new XmlDocument();
+                    using (DecXmlReader reader = new DecXmlReader(path, encrypt)) doc.Load(reader);
+                    Assert.Equal("demo", doc.DocumentElement.GetAttribute("name"));
+                }
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace PluginCore.Utilities
 	///    後，要解析這個檔案的另外class也會有解碼的
 	///    功能，解碼的演算法和編碼時正好相反。所有編碼
 	///    使用的方法，都是可以被公開的。
-	/// 3. 先用XmlWriter將資料寫入MemoryStream裡，用GetBuffer
+	/// 3. 先用XmlWriter將資料寫入MemoryStream裡，用ToArray
 	///    取得數據（byte[]）編碼後，再用FileStream寫入檔案。
 	/// </para>
 	/// </summary>
@@ -57,7 +57,7 @@ namespace PluginCore.Utilities
 		/// <param name="encode"></param>
 		/// <param name="encrypt"></param>
 		public EncXmlWriter(string filename, Encoding encode, bool encrypt)
-			: base(new MemoryStream(), encode)
+			: base(encrypt ? (Stream)new MemoryStream() : new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.Read), encode)
 		{
 			useEncrypt	= encrypt;
 			if (useEncrypt) {
@@ -86,6 +86,7 @@ namespace PluginCore.Utilities
 				//- isFlushed的判斷是說萬一忘了呼叫Flush()，就
 				//- 再呼叫一次封裝進記憶體的編碼。
 				if (!isFlushed) {
+					base.Flush();
 					//- Write Buffer to File
 					encoding_WriteFile();
 					isFlushed = true;
@@ -101,7 +102,7 @@ namespace PluginCore.Utilities
 		private void encoding_WriteFile()
 		{
 			int capacity = (int)storeBuffer.Length;
-			byte[] fileBuffer = storeBuffer.GetBuffer();
+			byte[] fileBuffer = storeBuffer.ToArray();
 			
 			//- Encoding dynamic
 			//- 1. 対数据做Random
