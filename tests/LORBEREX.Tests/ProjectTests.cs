@@ -59,6 +59,11 @@ namespace LORBEREX.Tests
             Assert.True(access.FileFullDelRecordsEnabled);
             Assert.Equal("3", loaded.smsComSetting.comNo);
             Assert.Equal(new[] { "0912345678" }, loaded.simFilter.simNoList);
+
+            // A login with non-ASCII characters comes back as typed.
+            sql.Pwd = "pässwort密碼";
+            new DatabaseProjectWriter(loaded, path).WriteProject();
+            Assert.Equal("pässwort密碼", ((MsSqlDbConnSetting)DatabaseProject.Load(path).PrimaryDbConnSetting).Pwd);
         }
 
         [Fact]

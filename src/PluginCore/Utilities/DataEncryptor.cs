@@ -21,7 +21,7 @@ namespace PluginCore.Utilities
 				DESCryptoServiceProvider dsp = new DESCryptoServiceProvider();
 				dsp.Key = System.Text.Encoding.ASCII.GetBytes(key);
 				dsp.IV = System.Text.Encoding.ASCII.GetBytes(iv);
-				byte[] sr = System.Text.Encoding.ASCII.GetBytes(original);
+				byte[] sr = System.Text.Encoding.UTF8.GetBytes(original);
 				ICryptoTransform ict = dsp.CreateEncryptor();
 				
 				return BitConverter.ToString(ict.TransformFinalBlock(sr, 0, sr.Length)).Replace("-", string.Empty);
@@ -54,7 +54,7 @@ namespace PluginCore.Utilities
 				}
 				ICryptoTransform ict = dsp.CreateDecryptor();
 				
-				return System.Text.Encoding.ASCII.GetString(ict.TransformFinalBlock(bytearray, 0, bytearray.Length));
+				return System.Text.Encoding.UTF8.GetString(ict.TransformFinalBlock(bytearray, 0, bytearray.Length));
 			}
 			catch
 			{
