@@ -21,8 +21,10 @@ namespace PluginCore.Utilities
 			try {
 				Bitmap bitmap	= new Bitmap(image);
 				IntPtr hIcon	= bitmap.GetHicon();
+				Icon icon		= Icon.FromHandle(hIcon);
+				bitmap.Dispose();
 				
-				return Icon.FromHandle(hIcon);			
+				return icon;			
 			} catch (Exception ex) {
 				ErrorManager.ShowError(ex);
 				return null;
