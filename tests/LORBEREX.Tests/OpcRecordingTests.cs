@@ -34,6 +34,7 @@ namespace LORBEREX.Tests
             GroupView alarms = new GroupView { name = "Alarm01", updateRate = "1" };
             alarms.channelList.Add(new ChannelData { nickname = "Hot", topic = "Plant.Boiler.Temperature", ioType = "VT_R4", description2 = "> 80" });
             alarms.channelList.Add(new ChannelData { nickname = "Started", topic = "Plant.Pump.Running", ioType = "VT_BOOL", description2 = "[Off -> On]" });
+            alarms.channelList.Add(new ChannelData { nickname = "Low", topic = "Plant.Tank.Level", ioType = "VT_R4", description2 = "<70" });
             project.alarmLists.Add(alarms);
             project.PrimaryDbConnSetting = new MsAccessDbConnSetting("opclog") { Location = dir, MaxMBFileSize = 100, MinMBDiskFreeSpace = 1 };
             new DatabaseProjectWriter(project, path).WriteProject();
@@ -65,6 +66,7 @@ namespace LORBEREX.Tests
                 DBProjectTreeControl.DB_AlarmChannelNode alarm = Ui.Run(() => form.DatabaseTree.GetNode("Alarm01", "Plant.Boiler.Temperature") as DBProjectTreeControl.DB_AlarmChannelNode);
                 Assert.True(Ui.WaitFor(() => alarm.Value == "50"));
                 Assert.False(alarm.AlarmState);
+                Assert.True(Ui.WaitFor(() => (form.DatabaseTree.GetNode("Alarm01", "Plant.Tank.Level") as DBProjectTreeControl.DB_AlarmChannelNode).AlarmState));
                 WriteTags(tags, 90);
                 Assert.True(Ui.WaitFor(() => alarm.AlarmState));
 

@@ -215,29 +215,6 @@ namespace LORBEREX.Tests
         }
 
         [Fact]
-        public void AlarmConditionWithoutASpaceIsShownInTheTree()
-        {
-            string path = Path.Combine(Ui.TempDir(), "nospace.cnf");
-            DatabaseProject project = new DatabaseProject(path) { topicsFile = "topics.xml" };
-            GroupView alarms = new GroupView { name = "Alarm01", updateRate = "1" };
-            alarms.channelList.Add(new ChannelData { nickname = "High", topic = "Plant.Tank.Level", ioType = "VT_R4", description2 = ">80" });
-            project.alarmLists.Add(alarms);
-            new DatabaseProjectWriter(project, path).WriteProject();
-            MainForm form = OpenInOpcMode(path);
-            try
-            {
-                // Text outside the "op value" form is kept, with no operator to compare by.
-                DBProjectTreeControl.DB_AlarmChannelNode high = Ui.Run(() => form.DatabaseTree.GetNode("Alarm01", "Plant.Tank.Level") as DBProjectTreeControl.DB_AlarmChannelNode);
-                Assert.Equal(">80", high.Description2);
-                Assert.Equal(string.Empty, high.cpOperator);
-            }
-            finally
-            {
-                CloseAll(form);
-            }
-        }
-
-        [Fact]
         public void RenamedColumnHeaderIsSavedAndShownAgain()
         {
             string path = Path.Combine(Ui.TempDir(), "header.cnf");

@@ -62,16 +62,20 @@ namespace LORBEREX.Actions
             lastState = false;
         }
         /// <summary>
-        /// Accepts "op value", e.g. "&gt;= 12.5" gives "&gt;=" and 12.5; a leading "=", "&gt;" or
-        /// "&lt;" is required for this form.
+        /// Accepts "op value", e.g. "&gt;= 12.5" or "&gt;=12.5" gives "&gt;=" and 12.5; a leading
+        /// "=", "&gt;" or "&lt;" is required for this form.
         /// </summary>
         public ConditionExp(string conditionStr)
         {
             if (conditionStr.StartsWith("=") || conditionStr.StartsWith(">") || conditionStr.StartsWith("<"))
             {
-                // An operator with no following space makes IndexOf return -1, and Substring then
-                // throws.
+                // An operator with no following space gets one after its last character.
                 int index = conditionStr.IndexOf(' ');
+                if (index < 0)
+                {
+                    index = conditionStr.LastIndexOfAny(new char[] { '=', '>', '<' }) + 1;
+                    conditionStr = conditionStr.Insert(index, " ");
+                }
                 Operator = conditionStr.Substring(0, index);
                 float value = 0;
                 if (float.TryParse(conditionStr.Substring(index + 1), out value))

@@ -511,15 +511,19 @@ namespace ProjectManager.Controls
 
                 this.Description2 = description2;
                 string description = description2;
-                // A description like "> 50" splits at the first space into operator ">" and value
-                // 50; an unparsable number, or no space at all (">50"), clears the operator and
-                // sets -9999.
+                // A description like "> 50" or ">50" splits after the operator into ">" and value
+                // 50; an unparsable number clears the operator and sets -9999.
                 if (description.StartsWith("=") || description.StartsWith(">") || description.StartsWith("<"))
                 {
                     int n = description.IndexOf(' ');
-                    cpOperator = n < 0 ? description : description.Substring(0, n);
+                    if (n < 0)
+                    {
+                        n = description.LastIndexOfAny(new char[] { '=', '>', '<' }) + 1;
+                        description = description.Insert(n, " ");
+                    }
+                    cpOperator = description.Substring(0, n);
                     float value;
-                    if (n >= 0 && float.TryParse(description.Substring(n + 1), out value))
+                    if (float.TryParse(description.Substring(n + 1), out value))
                         cpValue = value;
                     else
                     {
