@@ -1005,7 +1005,7 @@ namespace LORBEREX.Actions
         private void ExportTableData(string tablename, SqlBulkCopy bcp)
         {
             // A separate actor built from the secondary one is used for reading and deleting
-            // during the export. It is disposed at the end of the table.
+            // during the export. It is disposed at the end of the table or when the export stops.
             DBActor msAccessActor = new MSAccessDBActor((MSAccessDBActor)secondaryDbActor);
 
             double totalcount = msAccessActor.RecordsTotalCount(tablename);
@@ -1039,6 +1039,7 @@ namespace LORBEREX.Actions
                     if (!isBulkCopyRunable)
                     {
                         //Stop this process
+                        msAccessActor.Dispose();
                         throw new Exception("BulkCopy server connection failed.");
                     }
 
