@@ -153,5 +153,39 @@ namespace LORBEREX.Tests
                 Ui.Close(form);
             }
         }
+
+        /// <summary>
+        /// The report panel beside the monitor shows the latest report as SMSActions hands it on:
+        /// station, time, then the DI, DO, AI, AO and counter sections. Its timer's tick is raised
+        /// here once, as the open monitor's timer does each second.
+        /// </summary>
+        [Fact]
+        public void ReportPanelShowsTheLatestReport()
+        {
+            MainForm form = Ui.StartMainForm(SrcOpType.SMS, false);
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Controls.ReportIOControl panel = (Controls.ReportIOControl)form.SMSTree.Controls.Find("reportIOControl1", true).Single();
+                    Func<string, string[]> cells = name => panel.Controls.Find(name, true).Single().Controls.Cast<Control>().Select(c => c.Text).ToArray();
+                    MethodInfo tick = typeof(Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    panel.Show_RecvSMS("S1;2026/12/14 10:15:00;DI,1,0;DO,0,1;AI,+00100.12;AO,-00500.25;CT,00000007");
+                    tick.Invoke(panel.ReportIO_timer, new object[] { EventArgs.Empty });
+                    Assert.Contains("00000007", cells("COUNTER_tableLayoutPanel"));
+                    Assert.Contains("-00500.25", cells("AO_tableLayoutPanel"));
+
+                    // Station CT1 sends no counter section: its fields are listed as they come.
+                    panel.Show_RecvSMS("CT1;2026/12/14 10:16:00;DI,1,0;DO,0,1;AI,+00100.12;AO,-00500.25");
+                    tick.Invoke(panel.ReportIO_timer, new object[] { EventArgs.Empty });
+                    Assert.Contains("AO,-00500.25", cells("COUNTER_tableLayoutPanel"));
+                });
+            }
+            finally
+            {
+                Controls.ReportIOControl.MSG = null;
+                Ui.Close(form);
+            }
+        }
     }
 }

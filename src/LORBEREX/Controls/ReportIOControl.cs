@@ -386,8 +386,8 @@ namespace LORBEREX.Controls
 
                     // Only the presence of the five tokens anywhere in the text is checked, not
                     // where they sit. Fields 2 to 6 are always read as DI, DO, AI, AO and counter,
-                    // so the message needs at least 7 ';'-separated fields in that order.
-                    if (Recv_Msg.Contains("DI") && Recv_Msg.Contains("DO") && Recv_Msg.Contains("AI") && Recv_Msg.Contains("AO") && Recv_Msg.Contains("CT"))
+                    // so a message with fewer than 7 ';'-separated fields is shown as plain values.
+                    if (tmp.Length > 6 && Recv_Msg.Contains("DI") && Recv_Msg.Contains("DO") && Recv_Msg.Contains("AI") && Recv_Msg.Contains("AO") && Recv_Msg.Contains("CT"))
                     {
                         string[] DI_str = tmp[2].Split(',');
                         string[] DO_str = tmp[3].Split(',');
@@ -449,8 +449,8 @@ namespace LORBEREX.Controls
                     }
                     else
                     {
-                        // A message without all five tokens is shown as plain values from field 2
-                        // onward in the counter cells. It can hold at most 16 such fields.
+                        // A message without all five tokens or fields is shown as plain values from
+                        // field 2 onward in the counter cells. It can hold at most 16 such fields.
                         for (int i = 2; i < tmp.Length; i++)
                         {
                             Counter_status[i - 2].BackColor = Color.AntiqueWhite;
