@@ -108,6 +108,15 @@ namespace LORBEREX.Tests
                     Assert.Equal("+886912345678", oldCrpt.PhoneNo);
                     Assert.Equal("Door open", Cell(alarmTree, oldAlarm, "Alarm Message"));
                     Assert.Equal("+886912345678", oldAlarm.PhoneNo);
+
+                    // Rows made without a report time keep it empty when another station reports.
+                    Model.SMS_CRPTNode untimedCrpt = (Model.SMS_CRPTNode)form.SMSTree.Tree.AddNode_CRPT("Pump", "S3", "DI,1;DO,1;AI,+1;AO,+1;CT,1", DateTime.MinValue, "0987000111");
+                    Model.SMS_AlarmNode untimedAlarm = (Model.SMS_AlarmNode)form.SMSTree.Tree.AddNode_Alarm("Pump", "S3", "Door open", DateTime.MinValue, "0987000111");
+                    untimedCrpt.Set1st_CRPTMsg("Pump", "S4", "DI,0;DO,0;AI,+2;AO,+2;CT,2", time, "0987000111");
+                    untimedAlarm.Insert_AlarmMsg("Pump", "S4", "Fire", time, "0987000111");
+                    Assert.Equal("", form.SMSTree.Tree.CRPT_DIDMap["Pump"].Nodes.OfType<Model.SMS_CRPTNode>().Single(n => n.Text == "S3").ReportDateTime);
+                    Assert.Equal("", form.SMSTree.Tree.ALARM_DIDMap["Pump"].Nodes.OfType<Model.SMS_AlarmNode>().Single(n => n.Text == "S3").ReportDateTime);
+                    Assert.Equal("2026/12/14  10:15:00", Cell(crptTree, form.SMSTree.Tree.CRPT_DIDMap["Pump"].Nodes[0], "Report Date Time"));
                 });
             }
             finally

@@ -44,7 +44,8 @@ namespace LORBEREX.Model
             }
             string[] sArray = msg.Split(';');
 
-            // Report CRPT Info
+            // Report CRPT Info; fields a short message lacks stay empty, not the previous values
+            _di0 = _di1 = _di2 = _di3 = _di4 = _di5 = null;
             try
             {
                 _di0 = sArray[0];
@@ -83,7 +84,7 @@ namespace LORBEREX.Model
             // Remove old node and create new one
             if (Globals.MainForm.SMSTree.Tree.CRPT_DIDMap[DeviceID].Nodes.Contains(this))
             {
-                SMS_CRPTNode mNode = new SMS_CRPTNode(this.Text, string.Join(";", _di0, _di1, _di2, _di3, _di4, _di5), DateTime.Parse(_dateTime), _phoneNo);
+                SMS_CRPTNode mNode = new SMS_CRPTNode(this.Text, string.Join(";", _di0, _di1, _di2, _di3, _di4, _di5), _dateTime == string.Empty ? DateTime.MinValue : DateTime.Parse(_dateTime), _phoneNo);
                 Globals.MainForm.SMSTree.Tree.CRPT_DIDMap[DeviceID].Nodes.Remove(this);
                 Globals.MainForm.SMSTree.Tree.CRPT_DIDMap[DeviceID].Nodes.Insert(0, mNode);
             }
@@ -138,7 +139,7 @@ namespace LORBEREX.Model
                 if (Globals.MainForm.SMSTree.Tree.ALARM_DIDMap[DeviceID].Nodes.Count == 1)
                 {
                     SMS_AlarmNode mNode = new SMS_AlarmNode(
-                        this.Text, this.Message, DateTime.Parse(_dateTime), _phoneNo);
+                        this.Text, this.Message, _dateTime == string.Empty ? DateTime.MinValue : DateTime.Parse(_dateTime), _phoneNo);
                     Globals.MainForm.SMSTree.Tree.ALARM_DIDMap[DeviceID].Nodes.Insert(0, mNode);
                 }
 
