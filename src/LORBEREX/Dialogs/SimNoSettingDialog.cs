@@ -222,14 +222,11 @@ namespace LORBEREX.Dialogs
             }
             else
             {
-                // Digits, backspace (8), '%', '\'', '$' and '#' pass through. Every other typed
-                // character, including '.', is swallowed.
-                if (!char.IsDigit(e.KeyChar) && e.KeyChar != 8 && e.KeyChar != '.' && e.KeyChar != '%' && e.KeyChar != '\'' && e.KeyChar != '$')
+                // Digits and backspace (8) pass through. Every other typed character, including
+                // '.', is swallowed; arrow, Home and End keys raise no KeyPress.
+                if (!char.IsDigit(e.KeyChar) && e.KeyChar != 8 && e.KeyChar != '.')
                 {
-                    if (e.KeyChar != '#')
-                        e.Handled = true;
-                    else
-                        return;
+                    e.Handled = true;
                 }
             }
 
