@@ -51,7 +51,7 @@ namespace LORBEREX.Settings
             get { return this.defaultCodePage; }
             set { this.defaultCodePage = value; }
         }
-        [DefaultValue(LocaleVersion.en_US)]
+        [DefaultValue(LocaleVersion.zh_TW)]
         [DisplayName("Selected Locale")]
         [LocalizedDescription("LORBEREX.Description.LocaleVersion")]
         public LocaleVersion LocaleVersion
