@@ -108,6 +108,15 @@ namespace LORBEREX.Tests
                     Assert.Equal("+886912345678", oldCrpt.PhoneNo);
                     Assert.Equal("Door open", Cell(alarmTree, oldAlarm, "Alarm Message"));
                     Assert.Equal("+886912345678", oldAlarm.PhoneNo);
+
+                    // Rows made without a report time keep it empty when another station reports.
+                    Model.SMS_CRPTNode untimedCrpt = (Model.SMS_CRPTNode)form.SMSTree.Tree.AddNode_CRPT("Pump", "S3", "DI,1;DO,1;AI,+1;AO,+1;CT,1", DateTime.MinValue, "0987000111");
+                    Model.SMS_AlarmNode untimedAlarm = (Model.SMS_AlarmNode)form.SMSTree.Tree.AddNode_Alarm("Pump", "S3", "Door open", DateTime.MinValue, "0987000111");
+                    untimedCrpt.Set1st_CRPTMsg("Pump", "S4", "DI,0;DO,0;AI,+2;AO,+2;CT,2", time, "0987000111");
+                    untimedAlarm.Insert_AlarmMsg("Pump", "S4", "Fire", time, "0987000111");
+                    Assert.Equal("", form.SMSTree.Tree.CRPT_DIDMap["Pump"].Nodes.OfType<Model.SMS_CRPTNode>().Single(n => n.Text == "S3").ReportDateTime);
+                    Assert.Equal("", form.SMSTree.Tree.ALARM_DIDMap["Pump"].Nodes.OfType<Model.SMS_AlarmNode>().Single(n => n.Text == "S3").ReportDateTime);
+                    Assert.Equal("2026/12/14  10:15:00", Cell(crptTree, form.SMSTree.Tree.CRPT_DIDMap["Pump"].Nodes[0], "Report Date Time"));
                 });
             }
             finally
@@ -150,6 +159,40 @@ namespace LORBEREX.Tests
             finally
             {
                 Ui.Run(() => Application.OpenForms.OfType<CrptDialog>().ToList().ForEach(d => d.Close()));
+                Ui.Close(form);
+            }
+        }
+
+        /// <summary>
+        /// The report panel beside the monitor shows the latest report as SMSActions hands it on:
+        /// station, time, then the DI, DO, AI, AO and counter sections. Its timer's tick is raised
+        /// here once, as the open monitor's timer does each second.
+        /// </summary>
+        [Fact]
+        public void ReportPanelShowsTheLatestReport()
+        {
+            MainForm form = Ui.StartMainForm(SrcOpType.SMS, false);
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Controls.ReportIOControl panel = (Controls.ReportIOControl)form.SMSTree.Controls.Find("reportIOControl1", true).Single();
+                    Func<string, string[]> cells = name => panel.Controls.Find(name, true).Single().Controls.Cast<Control>().Select(c => c.Text).ToArray();
+                    MethodInfo tick = typeof(Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    panel.Show_RecvSMS("S1;2026/12/14 10:15:00;DI,1,0;DO,0,1;AI,+00100.12;AO,-00500.25;CT,00000007");
+                    tick.Invoke(panel.ReportIO_timer, new object[] { EventArgs.Empty });
+                    Assert.Contains("00000007", cells("COUNTER_tableLayoutPanel"));
+                    Assert.Contains("-00500.25", cells("AO_tableLayoutPanel"));
+
+                    // Station CT1 sends no counter section: its fields are listed as they come.
+                    panel.Show_RecvSMS("CT1;2026/12/14 10:16:00;DI,1,0;DO,0,1;AI,+00100.12;AO,-00500.25");
+                    tick.Invoke(panel.ReportIO_timer, new object[] { EventArgs.Empty });
+                    Assert.Contains("AO,-00500.25", cells("COUNTER_tableLayoutPanel"));
+                });
+            }
+            finally
+            {
+                Controls.ReportIOControl.MSG = null;
                 Ui.Close(form);
             }
         }
