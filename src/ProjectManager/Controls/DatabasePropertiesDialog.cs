@@ -2480,11 +2480,11 @@ namespace ProjectManager.Controls
                     topicNode.ItemNo = string.Empty;
                 }
             }
-            TreeNodeAdv gpNode2 = this.groupControlModel.Tree.FindNodeByTag(gpNode);
-            gpNode2.Expand();
+            TreeNodeAdv gpTreeNode = this.groupControlModel.Tree.FindNodeByTag(gpNode);
+            gpTreeNode.Expand();
             TreeNodeAdv lastNode = this.groupControlModel.Tree.FindNodeByTag(gpNode.Nodes[gpNode.Nodes.Count - 1]);
             this.groupControlModel.Tree.EnsureVisible(lastNode);
-            this.groupControlModel.Tree.SelectedNode = gpNode2;
+            this.groupControlModel.Tree.SelectedNode = gpTreeNode;
 
             // Proposes the next free group name and clears all checks, ready for the next group.
             this.groupNameTextBox.Text = "Group" + gCount.ToString("D2");
@@ -2682,11 +2682,11 @@ namespace ProjectManager.Controls
                     condNode.ItemNo = string.Empty;
                 }
             }
-            TreeNodeAdv gpNode2 = this.alarmControlModel.Tree.FindNodeByTag(gpNode);
-            gpNode2.Expand();
+            TreeNodeAdv gpTreeNode = this.alarmControlModel.Tree.FindNodeByTag(gpNode);
+            gpTreeNode.Expand();
             TreeNodeAdv lastNode = this.alarmControlModel.Tree.FindNodeByTag(gpNode.Nodes[gpNode.Nodes.Count - 1]);
             this.alarmControlModel.Tree.SelectedNode = lastNode;
-            this.alarmControlModel.Tree.SelectedNode = gpNode2;
+            this.alarmControlModel.Tree.SelectedNode = gpTreeNode;
 
             this.alarmGroupTextBox.Text = "Alarm" + aCount.ToString("D2");
             foreach (Aga.Controls.Tree.Node rowNode in this.conditionControlModel.GroupNodes) {
@@ -2913,7 +2913,7 @@ namespace ProjectManager.Controls
                 clickedColumn = null;
                 last_modColumn = null;
             }
-            else if (e.KeyChar == (char)27) {     // Esc key
+            else if (e.KeyChar == (char)Keys.Escape) {     // Esc key
                 // The box is hidden before the restore on purpose. If hiding it moves focus, the
                 // LostFocus handler runs first: it commits the typed text and saves the previous
                 // caption in last_modHeader. The line below then writes that saved caption back,
