@@ -21,8 +21,7 @@ namespace ProjectManager.Projects
 				return DatabaseProject.Load(file);
 			}
 
-			string text = TextHelper.GetString("Info.UnknowProjExt") + ": ";
-			throw new Exception(text + Path.GetFileName(file));
+			throw new Exception(TextHelper.GetString("Info.UnknowProjExt") + ": " + Path.GetFileName(file));
 		}
 	}
 }
