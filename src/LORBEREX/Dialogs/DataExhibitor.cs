@@ -40,14 +40,14 @@ namespace LORBEREX.Dialogs
         {
             this.dbactor.ResumeConnectDatabase();
             // Returned unchanged when the query yields anything that is not a DateTime.
-            DateTime minValue = DateTime.MinValue;
+            DateTime maxValue = DateTime.MinValue;
             object maxDateTime = this.dbactor.GetMaxDateTime(tablename, false);
             if (maxDateTime is DateTime)
             {
-                minValue = (DateTime) maxDateTime;
+                maxValue = (DateTime) maxDateTime;
             }
             this.dbactor.DisconnectDatabase();
-            return minValue;
+            return maxValue;
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace LORBEREX.Dialogs
             List<object[]> maxMinDateTime = this.dbactor.GetMaxMinDateTime(tablename);
             // Read before disconnecting because it is the fallback when the first row's first
             // value is empty.
-            object obj2 = this.dbactor.GetStartDateTime("group_definition");
+            object startDateTime = this.dbactor.GetStartDateTime(TableName.GroupDef);
             this.dbactor.DisconnectDatabase();
             if (maxMinDateTime.Count > 0)
             {
@@ -71,26 +71,26 @@ namespace LORBEREX.Dialogs
                     IFormatProvider provider = System.Globalization.CultureInfo.CurrentCulture;
                     // The direct casts require both columns to hold strings; any other type throws
                     // InvalidCastException.
-                    string s = (string) maxMinDateTime[0][0];
-                    string str2 = (string) maxMinDateTime[0][1];
+                    string maxText = (string) maxMinDateTime[0][0];
+                    string minText = (string) maxMinDateTime[0][1];
                     // The format is chosen from the first string's length only: 14 digits match
                     // yyyyMMddHHmmss, 17 digits add fff. The second string must have the same
                     // length.
-                    if (s.Length > 14)
+                    if (maxText.Length > 14)
                     {
-                        timeArray[0] = DateTime.ParseExact(s, "yyyyMMddHHmmssfff", provider);
-                        timeArray[1] = DateTime.ParseExact(str2, "yyyyMMddHHmmssfff", provider);
+                        timeArray[0] = DateTime.ParseExact(maxText, "yyyyMMddHHmmssfff", provider);
+                        timeArray[1] = DateTime.ParseExact(minText, "yyyyMMddHHmmssfff", provider);
                         return timeArray;
                     }
-                    timeArray[0] = DateTime.ParseExact(s, "yyyyMMddHHmmss", provider);
-                    timeArray[1] = DateTime.ParseExact(str2, "yyyyMMddHHmmss", provider);
+                    timeArray[0] = DateTime.ParseExact(maxText, "yyyyMMddHHmmss", provider);
+                    timeArray[1] = DateTime.ParseExact(minText, "yyyyMMddHHmmss", provider);
                     return timeArray;
                 }
                 try
                 {
                     // Both entries get the same start time. If the conversion throws, both stay at
                     // default(DateTime), which equals DateTime.MinValue.
-                    timeArray[0] = System.Convert.ToDateTime(obj2);
+                    timeArray[0] = System.Convert.ToDateTime(startDateTime);
                     timeArray[1] = timeArray[0];
                 }
                 catch (Exception)
@@ -125,8 +125,8 @@ namespace LORBEREX.Dialogs
             }
             catch (DbException ex)
             {
-                string str = string.Format(TextHelper.GetString("Info.DbConnFailed"), this.dbactor.ToString());
-                Globals.MainForm.OutputMsgList.AddMsgByTime(str + "\r\nmessage: " + ex.Message);
+                string message = string.Format(TextHelper.GetString("Info.DbConnFailed"), this.dbactor.ToString());
+                Globals.MainForm.OutputMsgList.AddMsgByTime(message + "\r\nmessage: " + ex.Message);
             }
             // Runs even after a failed connect.
             this.dbactor.DisconnectDatabase();
