@@ -586,8 +586,8 @@ namespace LORBEREX.Controls
             // their expanded state, so machine IDs stay listed in the compact view.
             if (null != Globals.MainForm && null != Globals.MainForm.SMSTree.Tree.ALARM_Group)
             {
-                TreeNodeAdv alarm_group = alarmTreeViewAdv.FindNodeByTag((Node)Globals.MainForm.SMSTree.Tree.ALARM_Group);
-                TreeNodeAdv crpt_group = crptTreeViewAdv.FindNodeByTag((Node)Globals.MainForm.SMSTree.Tree.CRPT_Group);
+                TreeNodeAdv alarm_group = alarmTreeViewAdv.FindNodeByTag(Globals.MainForm.SMSTree.Tree.ALARM_Group);
+                TreeNodeAdv crpt_group = crptTreeViewAdv.FindNodeByTag(Globals.MainForm.SMSTree.Tree.CRPT_Group);
                 // Either tree may not yet hold its group node, so each tree is collapsed on its
                 // own.
                 if (alarm_group != null || crpt_group != null)

@@ -96,7 +96,7 @@ namespace LORBEREX.Dialogs
             foreach (Node node in _model.Nodes)
             {
                 if (nName == node.Text)
-                    return node as Aga.Controls.Tree.Node;
+                    return node;
             }
             return null;
         }

@@ -122,24 +122,24 @@ namespace LORBEREX.Model
         {
             // Row width is the sum of all column widths, e.g. columns of 120, 80 and 200 give 400.
             // It is recomputed on every width change.
-            int j = 0;
-            foreach (TreeColumn cc in _tree_CRPT.Columns)
+            int width = 0;
+            foreach (TreeColumn column in _tree_CRPT.Columns)
             {
-                j += cc.Width;
+                width += column.Width;
             }
-            this._rowWidth_CRPT = j;
+            this._rowWidth_CRPT = width;
         }
         /// <summary>
         /// 修改欄位事件處理序
         /// </summary>
         private void TreeAlarm_ColumnWidthChanged(object sender, TreeColumnEventArgs e)
         {
-            int j = 0;
-            foreach (TreeColumn cc in _tree_ALARM.Columns)
+            int width = 0;
+            foreach (TreeColumn column in _tree_ALARM.Columns)
             {
-                j += cc.Width;
+                width += column.Width;
             }
-            this._rowWidth_ALARM = j;
+            this._rowWidth_ALARM = width;
         }
 
         #endregion
@@ -299,7 +299,7 @@ namespace LORBEREX.Model
             string key = "CRPT;" + DeviceID;
             // The "CRPT;" prefix keeps this entry apart from the alarm entry for the same device,
             // e.g. "CRPT;D01" and "ALARM;D01".
-            this.MIDMap[key] = (Node)crptNode;
+            this.MIDMap[key] = crptNode;
             this.CRPT_DIDMap[DeviceID] = this.CRPT_Device_ID;
 
             //【顯示Device ID 節點】
@@ -307,7 +307,7 @@ namespace LORBEREX.Model
             // Inserting at index 0 puts the newest report at the top of the group.
             CRPT_Group.Nodes.Insert(0, CRPT_Device_ID);
             //【往左拓展最終一層--Message ID】
-            CRPT_Device_ID.Nodes.Add((Node)crptNode);
+            CRPT_Device_ID.Nodes.Add(crptNode);
 
 
             // Requires Globals.MainForm and its SMSTree to exist.
@@ -337,14 +337,14 @@ namespace LORBEREX.Model
 
             //【往左拓展節點的追蹤】
             string key = "ALARM;" + DeviceID;
-            this.MIDMap[key] = (Node)alarmNode;
+            this.MIDMap[key] = alarmNode;
             this.ALARM_DIDMap[DeviceID] = this.ALARM_Device_ID;
 
             //【顯示Device ID 節點】
             ALARM_Group.Nodes.Insert(0, ALARM_Device_ID);
             ALARM_Device_ID.Image = ProjectManager.Controls.Icons.Tag_Analog.Img;
             //【往左拓展最終一層--Message ID】
-            ALARM_Device_ID.Nodes.Add((Node)alarmNode);
+            ALARM_Device_ID.Nodes.Add(alarmNode);
             
             Globals.MainForm.SMSTree.AlarmTreeNode_Expand(this.ALARM_Device_ID);
 
