@@ -157,14 +157,14 @@ namespace LORBEREX.Dialogs
             if (primaryDbSettingControl.Dbtype == DatabaseType.MsSqlServer
                  && backupDbSettingControl.Dbtype == DatabaseType.MsAccess)
             {
-                bool NewDbFileChecked = false;
+                bool breachFound = false;
                 if (backupDbSettingControl.AccessDbFileFullNewDBEnabled)
                 {
                     string caption = TextHelper.GetString("Title.WarningDialog");
                     string text = String.Format(TextHelper.GetString("Info.UnableChecked"),
                         TextHelper.GetString("Label.AutoReNewMDB"));
                     MessageBox.Show(this, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    NewDbFileChecked = true;
+                    breachFound = true;
                 }
                 if (!backupDbSettingControl.AccessDbFileFullDelRecordsEnabled)
                 {
@@ -172,9 +172,9 @@ namespace LORBEREX.Dialogs
                     string text = String.Format(TextHelper.GetString("Info.UnableUnChecked"),
                         TextHelper.GetString("Label.AutoTruncateMDB"));
                     MessageBox.Show(this, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    NewDbFileChecked = true;
+                    breachFound = true;
                 }
-                if (NewDbFileChecked)
+                if (breachFound)
                 {
                     backupDbSettingControl.AccessDbFileFullNewDBEnabled = false;
                     backupDbSettingControl.AccessDbFileFullDelRecordsEnabled = true;

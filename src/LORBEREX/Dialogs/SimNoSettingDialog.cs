@@ -113,18 +113,18 @@ namespace LORBEREX.Dialogs
             }
             // The project must be a DatabaseProject. Otherwise the cast gives null and reading
             // simFilter throws.
-            DatabaseProject sys = this.project as DatabaseProject;
+            DatabaseProject dbProject = this.project as DatabaseProject;
             this.phoneNoTextBox.Text = string.Empty;
             // The model holds copies of the strings, so add and delete here leave the project list
             // untouched until Apply.
             this._model.Nodes.Clear();
 
-            foreach (string myItem in sys.simFilter.simNoList)
+            foreach (string phoneNo in dbProject.simFilter.simNoList)
             {
-                Node vNode = new Aga.Controls.Tree.Node(myItem);
+                Node vNode = new Aga.Controls.Tree.Node(phoneNo);
                 this._model.Nodes.Add(vNode);
             }
-            this.enableFilterCheckBox.Checked = sys.simFilter.enable;
+            this.enableFilterCheckBox.Checked = dbProject.simFilter.enable;
             this.simNoGroupBox.Enabled = this.enableFilterCheckBox.Checked;
 
             this.ActiveControl = this.phoneNoTextBox;
@@ -139,24 +139,24 @@ namespace LORBEREX.Dialogs
         }
         private void Apply()
         {
-            ProjectManager.Projects.JS.DatabaseProject sys = this.project as ProjectManager.Projects.JS.DatabaseProject;
-            if (sys.simFilter.simNoList.Count != 0)
+            ProjectManager.Projects.JS.DatabaseProject dbProject = this.project as ProjectManager.Projects.JS.DatabaseProject;
+            if (dbProject.simFilter.simNoList.Count != 0)
             {
                 this.propertiesChanged = true;
             }
             // The project list is rebuilt in display order. Because Add inserts at the top, the
             // newest number comes first.
-            sys.simFilter.simNoList.Clear();
+            dbProject.simFilter.simNoList.Clear();
             foreach (Node node in this._model.Nodes)
             {
-                sys.simFilter.simNoList.Add(node.Text);
+                dbProject.simFilter.simNoList.Add(node.Text);
             }
             // This is set on every OK, even if nothing was edited, so callers see true after any
             // accepted dialog.
             this.propertiesChanged = true;
             // The list is saved even while filtering is switched off, so it is kept for when it is
             // switched back on.
-            sys.simFilter.enable = this.enableFilterCheckBox.Checked;
+            dbProject.simFilter.enable = this.enableFilterCheckBox.Checked;
 
         }
 
@@ -196,10 +196,10 @@ namespace LORBEREX.Dialogs
                 // enumerated is not changed mid-loop.
                 foreach (TreeNodeAdv vNode in this._tree.SelectedNodes)
                 {
-                    Node parentNode = vNode.Tag as Node;
-                    if (parentNode != null)
+                    Node modelNode = vNode.Tag as Node;
+                    if (modelNode != null)
                     {
-                        deleteList.Add(parentNode);
+                        deleteList.Add(modelNode);
                     }
                 }
                 foreach (Node dNode in deleteList)
