@@ -133,9 +133,9 @@ namespace LORBEREX.Controls {
                 messageDialog.Message=item.SubItems[1].Text;
                 // The row's back colour is passed to the dialog only when it is red or gold.
                 // AddError sets a red back colour.
-                Color foreColor=item.BackColor;
-                if(foreColor==Color.Red || foreColor==Color.Gold)
-                    messageDialog.MessageColor=foreColor;
+                Color rowColor=item.BackColor;
+                if(rowColor==Color.Red || rowColor==Color.Gold)
+                    messageDialog.MessageColor=rowColor;
 
                 messageDialog.Show();
             }
@@ -330,12 +330,12 @@ namespace LORBEREX.Controls {
                         if (byteNum >= 1024 * 1024)
                         {
                             string newFileName = Path.Combine(Globals.CurrentProject.Directory, "databaseMsg_" + fileInfo.CreationTime.ToString("yyyyMMddHHmmss") + ".log");
-                            int cc = 1;
+                            int extraSeconds = 1;
                             // If that name exists, one more second is added each try (+1 s, +2 s,
                             // ...) until a free name is found.
                             while (File.Exists(newFileName))
                             {
-                                newFileName = Path.Combine(Globals.CurrentProject.Directory, "databaseMsg_" + fileInfo.CreationTime.AddSeconds(cc++).ToString("yyyyMMddHHmmss") + ".log");
+                                newFileName = Path.Combine(Globals.CurrentProject.Directory, "databaseMsg_" + fileInfo.CreationTime.AddSeconds(extraSeconds++).ToString("yyyyMMddHHmmss") + ".log");
                             }
                             fileInfo.MoveTo(newFileName);
                             // Recreates an empty file and stamps its creation time now. The next

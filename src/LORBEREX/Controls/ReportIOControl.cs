@@ -382,18 +382,18 @@ namespace LORBEREX.Controls
                         Old_msg = Recv_Msg;
                     }
 
-                    string[] tmp = Recv_Msg.Split(';');
+                    string[] fields = Recv_Msg.Split(';');
 
                     // Only the presence of the five tokens anywhere in the text is checked, not
                     // where they sit. Fields 2 to 6 are always read as DI, DO, AI, AO and counter,
                     // so a message with fewer than 7 ';'-separated fields is shown as plain values.
-                    if (tmp.Length > 6 && Recv_Msg.Contains("DI") && Recv_Msg.Contains("DO") && Recv_Msg.Contains("AI") && Recv_Msg.Contains("AO") && Recv_Msg.Contains("CT"))
+                    if (fields.Length > 6 && Recv_Msg.Contains("DI") && Recv_Msg.Contains("DO") && Recv_Msg.Contains("AI") && Recv_Msg.Contains("AO") && Recv_Msg.Contains("CT"))
                     {
-                        string[] DI_str = tmp[2].Split(',');
-                        string[] DO_str = tmp[3].Split(',');
-                        string[] AI_str = tmp[4].Split(',');
-                        string[] AO_str = tmp[5].Split(',');
-                        string[] Counter_str = tmp[6].Split(',');
+                        string[] DI_str = fields[2].Split(',');
+                        string[] DO_str = fields[3].Split(',');
+                        string[] AI_str = fields[4].Split(',');
+                        string[] AO_str = fields[5].Split(',');
+                        string[] Counter_str = fields[6].Split(',');
 
                         // Element 0 of each section is skipped, so value i drives channel i-1. For
                         // example, a DI section "x,1,0" lights DI0 green and DI1 red. A section
@@ -451,10 +451,10 @@ namespace LORBEREX.Controls
                     {
                         // A message without all five tokens or fields is shown as plain values from
                         // field 2 onward in the counter cells. It can hold at most 16 such fields.
-                        for (int i = 2; i < tmp.Length; i++)
+                        for (int i = 2; i < fields.Length; i++)
                         {
                             Counter_status[i - 2].BackColor = Color.AntiqueWhite;
-                            Counter_status[i - 2].Text = tmp[i];
+                            Counter_status[i - 2].Text = fields[i];
                         }
                     }
                 }
