@@ -224,7 +224,7 @@ namespace LORBEREX.Actions
 				}
 				catch (DbException e)
 				{
-					var msg = String.Format(TextHelper.GetString("Info.UnCloseDbConn"));
+					var msg = TextHelper.GetString("Info.UnCloseDbConn");
 					Globals.MainForm.OutputMsgList.AddMsgByTime(msg + "\r\nMessage: " + e.Message);
 				}
 			}
@@ -403,7 +403,7 @@ namespace LORBEREX.Actions
 		/// <returns></returns>
 		public virtual object ExecuteScalarSQLCommand(string commandstr)
 		{
-			object iResult = null;
+			object result = null;
 			try
 			{
 				this.dbCommand.CommandText = commandstr;
@@ -411,7 +411,7 @@ namespace LORBEREX.Actions
 				{
 					// A null result means either no connection or a failed query; an empty
 					// aggregate returns DBNull instead.
-					iResult = this.dbCommand.ExecuteScalar();
+					result = this.dbCommand.ExecuteScalar();
 				}
 			}
 			catch (Exception e)
@@ -421,7 +421,7 @@ namespace LORBEREX.Actions
 													  "DataSource:" + dbCommand.Connection.DataSource);
 			}
 
-			return iResult;
+			return result;
 
 		}
 
@@ -504,8 +504,7 @@ namespace LORBEREX.Actions
 			string commandstr = "SELECT COUNT(*) as TotalCount FROM " + tablename
 								+ ";";
 			object recordcount = ExecuteScalarSQLCommand(commandstr);
-			double result = Convert.ToDouble(recordcount);
-			return result;
+			return Convert.ToDouble(recordcount);
 		}
 
 		/// <summary>

@@ -135,11 +135,10 @@ namespace LORBEREX.Actions
 		/// </summary>
 		protected override void ConnectDatabase()
 		{
-			OleDbConnectionStringBuilder dbConnectionStringBuilder = new OleDbConnectionStringBuilder();
-			dbConnectionStringBuilder.Provider = this.provider;
-			dbConnectionStringBuilder.DataSource = this.datasource;
-			this.dbConnectionStringBuilder = dbConnectionStringBuilder;
-			dbConnectionStringBuilder = null;
+			OleDbConnectionStringBuilder builder = new OleDbConnectionStringBuilder();
+			builder.Provider = this.provider;
+			builder.DataSource = this.datasource;
+			this.dbConnectionStringBuilder = builder;
 
 			base.ConnectDatabase();
 		}

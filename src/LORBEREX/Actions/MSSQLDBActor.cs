@@ -152,8 +152,7 @@ namespace LORBEREX.Actions
         {
             // Passing null as the transaction means each bulk copy runs outside any transaction
             // the caller holds.
-            SqlBulkCopy bulkcopy = new SqlBulkCopy(dbConnection as SqlConnection, SqlBulkCopyOptions.Default, null);
-            return bulkcopy;
+            return new SqlBulkCopy(dbConnection as SqlConnection, SqlBulkCopyOptions.Default, null);
         }
         public void CheckDBSchema()
         {
