@@ -105,14 +105,14 @@ namespace LORBEREX.Actions
                     string dateStr = DateTime.Now.ToString("yyyyMMddHHmmss");
                     MsAccessDbConnSetting accessSettings = (MsAccessDbConnSetting)dbConnSetting;                
 
-                    MSAccessDBActor primaryAccessDbActor = new MSAccessDBActor();
+                    MSAccessDBActor mainAccessDbActor = new MSAccessDBActor();
                     MSAccessDBActor tempAccessDbActor = new MSAccessDBActor();
                     try
                     {
                         // The _Tmp file is created first. Only when both files open is the temp
                         // actor kept and the main actor returned.
                         tempAccessDbActor.CreateAndConnectDB(accessSettings.Dbname + dateStr + "_Tmp", accessSettings.Location);
-                        primaryAccessDbActor.CreateAndConnectDB(accessSettings.Dbname + dateStr, accessSettings.Location);   
+                        mainAccessDbActor.CreateAndConnectDB(accessSettings.Dbname + dateStr, accessSettings.Location);   
                         if (accessTempDbActor != null)
                         {
                             ((MSAccessDBActor)accessTempDbActor).DeleteDBFile();
@@ -120,8 +120,8 @@ namespace LORBEREX.Actions
                         }
                         accessTempDbActor = tempAccessDbActor;
 
-                        dbActor = (DBActor)primaryAccessDbActor;
-                        string info = string.Format(TextHelper.GetString("Info.DbConnSuccess"),primaryAccessDbActor.ToString());
+                        dbActor = mainAccessDbActor;
+                        string info = string.Format(TextHelper.GetString("Info.DbConnSuccess"),mainAccessDbActor.ToString());
                         Globals.MainForm.OutputMsgList.AddMsgByTime(info);
                     }
                     catch (System.Data.Common.DbException ex)
@@ -129,10 +129,10 @@ namespace LORBEREX.Actions
                         // On failure both files are disconnected and null is returned. Callers
                         // treat null as not yet available.
                         tempAccessDbActor.DisconnectDatabase();
-                        primaryAccessDbActor.DisconnectDatabase();
+                        mainAccessDbActor.DisconnectDatabase();
                         if (enableErrInfo)
                         {
-                            string infoWithErrMessage = string.Format(TextHelper.GetString("Info.DbConnFailed"), primaryAccessDbActor.ToString());
+                            string infoWithErrMessage = string.Format(TextHelper.GetString("Info.DbConnFailed"), mainAccessDbActor.ToString());
                             Globals.MainForm.OutputMsgList.AddMsgByTime(infoWithErrMessage + "\r\nMessage: " + ex.Message);
 
                         }
@@ -232,22 +232,17 @@ namespace LORBEREX.Actions
 
         public void TypeTagData(string tagdatastr)
         { 
-            string tablename = "tag_data";
-
-            TypeInData(tablename, tagdatastr);
+            TypeInData(TableName.TagData, tagdatastr);
         }
 
-        public void TypeAlarmData(string tagdatastr)
+        public void TypeAlarmData(string alarmdatastr)
         {
-            string tablename = "alarm_data";
-
-            TypeInData(tablename, tagdatastr);
+            TypeInData(TableName.AlarmData, alarmdatastr);
         }
 
         public void RegisterGroup(string datastr)
         {
-            string tablename = "group_definition";
-            TypeInData(tablename, datastr);
+            TypeInData(TableName.GroupDef, datastr);
         }
 
         public void RegisterTag(string datastr)
@@ -376,8 +371,8 @@ namespace LORBEREX.Actions
 
                         if (secondaryDbActor.IsConnected)
                         {
-                            string info_2 = string.Format(TextHelper.GetString("Info.DbConnSuccess"), secondaryDbActor.ToString());
-                            Globals.MainForm.OutputMsgList.AddMsgByTime(info_2);
+                            string connectedInfo = string.Format(TextHelper.GetString("Info.DbConnSuccess"), secondaryDbActor.ToString());
+                            Globals.MainForm.OutputMsgList.AddMsgByTime(connectedInfo);
                         }
                     }
 
@@ -416,8 +411,8 @@ namespace LORBEREX.Actions
                         }
                         catch (Exception ex2)
                         {
-                            string info_2 = TextHelper.GetString("Info.SecondaryDbDisconnect");                            
-                            Globals.MainForm.OutputMsgList.AddMsgByTime(info_2);
+                            string disconnectInfo = TextHelper.GetString("Info.SecondaryDbDisconnect");                            
+                            Globals.MainForm.OutputMsgList.AddMsgByTime(disconnectInfo);
                         }
                     }
 
@@ -957,8 +952,8 @@ namespace LORBEREX.Actions
                 bulkCopyDbActor.ResumeConnectDatabase();
             }
 
-            string info3 = TextHelper.GetString("Info.StartCopyToPrimary");
-            Globals.MainForm.OutputMsgList.AddMsgByTime(info3);
+            string startInfo = TextHelper.GetString("Info.StartCopyToPrimary");
+            Globals.MainForm.OutputMsgList.AddMsgByTime(startInfo);
 
             try
             {
@@ -969,9 +964,9 @@ namespace LORBEREX.Actions
                     bcp.BulkCopyTimeout = 60;
                     bcp.NotifyAfter = 10;
                     //Copy table data one by one
-                    ExportTableData("group_definition", bcp);
-                    ExportTableData("alarm_data", bcp);
-                    ExportTableData("tag_data", bcp);
+                    ExportTableData(TableName.GroupDef, bcp);
+                    ExportTableData(TableName.AlarmData, bcp);
+                    ExportTableData(TableName.TagData, bcp);
                 }
 
                 //compact database in this cycle if type is MSAccess
@@ -989,8 +984,8 @@ namespace LORBEREX.Actions
             bulkCopyDbActor.DisconnectDatabase();
 
             //data bulk has completed, enable datas recording timer and data analysis timer
-            string info4 = TextHelper.GetString("Info.EndCopyToPrimary");
-            Globals.MainForm.OutputMsgList.AddMsgByTime(info4);
+            string endInfo = TextHelper.GetString("Info.EndCopyToPrimary");
+            Globals.MainForm.OutputMsgList.AddMsgByTime(endInfo);
             // Only Running is moved to Stop. The retry timer later turns Stop into Ready.
             if (dataExportState == BulkCopyState.Running)
             {
@@ -1009,8 +1004,8 @@ namespace LORBEREX.Actions
             DBActor msAccessActor = new MSAccessDBActor((MSAccessDBActor)secondaryDbActor);
 
             double totalcount = msAccessActor.RecordsTotalCount(tablename);
-            string info5 = string.Format(TextHelper.GetString("Info.BulkcopyCount"), totalcount, tablename);
-            Globals.MainForm.OutputMsgList.Add(info5);
+            string countInfo = string.Format(TextHelper.GetString("Info.BulkcopyCount"), totalcount, tablename);
+            Globals.MainForm.OutputMsgList.Add(countInfo);
             bcp.DestinationTableName = tablename;
 
             if (totalcount > 0)
@@ -1176,11 +1171,11 @@ namespace LORBEREX.Actions
             }
             else if (currentDbActor is MSAccessDBActor)
             {
-                message = ((MSAccessDBActor)currentDbActor).ToString();
+                message = currentDbActor.ToString();
             }
             else if (currentDbActor is MSSQLDBActor)
             {
-                message = ((MSSQLDBActor)currentDbActor).ToString();
+                message = currentDbActor.ToString();
             }
 
             // Invoke is needed because this runs on timer or writer threads, not the UI thread.
