@@ -93,7 +93,7 @@ namespace LORBEREX.Actions
 		private void createSheet(DataGridView dataGridView, String sheetName)
 		{
 			string commandstr = "CREATE TABLE [" + sheetName + "] (";
-			string strtemp = String.Empty;
+			string separator = String.Empty;
 			string strvartype;
 			foreach (DataGridViewColumn column in dataGridView.Columns)
 			{
@@ -119,8 +119,8 @@ namespace LORBEREX.Actions
 
 					// Header texts are used as column names inside brackets; duplicate or empty
 					// headers make the CREATE fail.
-					commandstr += strtemp + "[" + column.HeaderText + "] " + strvartype;
-					strtemp = ",";
+					commandstr += separator + "[" + column.HeaderText + "] " + strvartype;
+					separator = ",";
 				}
 			}
 			commandstr += ")";
@@ -161,7 +161,7 @@ namespace LORBEREX.Actions
 			foreach (DataGridViewRow row in dataGridView.Rows)
 			{
 				string rowstr = string.Empty;
-				string strtmp = string.Empty;
+				string separator = string.Empty;
 				foreach (DataGridViewCell cell in row.Cells)
 				{
 					if (cell.Visible)
@@ -173,16 +173,16 @@ namespace LORBEREX.Actions
 								// An empty value is written as NULL, a number in the invariant
 								// culture so that its decimal point is not read as a separator.
 								string number = Convert.ToString(cell.Value, CultureInfo.InvariantCulture);
-								rowstr += strtmp + (number == "" ? "NULL" : number);
+								rowstr += separator + (number == "" ? "NULL" : number);
 								break;
 							case "DateTime":
-								rowstr += strtmp + @"'" + cell.FormattedValue.ToString().Replace("'", "''") + @"'";
+								rowstr += separator + @"'" + cell.FormattedValue.ToString().Replace("'", "''") + @"'";
 								break;
 							default:
-								rowstr += strtmp + @"'" + cell.Value.ToString().Replace("'", "''") + @"'";
+								rowstr += separator + @"'" + cell.Value.ToString().Replace("'", "''") + @"'";
 								break;
 						}
-						strtmp = ",";
+						separator = ",";
 					}
 				}
 

@@ -85,7 +85,7 @@ namespace LORBEREX.Actions
             get { return execState_ReadProc; }
         }
 
-        public ExecState ExecState_InterdProc
+        public ExecState ExecState_InterProc
         {
             get { return execState_InterProc; }
         }
@@ -561,7 +561,7 @@ namespace LORBEREX.Actions
                         int conditionIndex = aIO.tagNameLists.IndexOf(alarmModel.TagName);
 
                         // 타입 BOOL인 경우 Alarm 발생 가능한 Value를 1로 해서 기록 한다.
-                        if ((string)aIO.dataTypeLists[conditionIndex] == "VT_BOOL" &&
+                        if (aIO.dataTypeLists[conditionIndex] == "VT_BOOL" &&
                             alarmModel.Value != 0)
                             alarmModel.Value = 1;
                         alarmModel.Msg = alarmModel.Value.ToString();

@@ -173,8 +173,8 @@ namespace LORBEREX.Actions
                 if (root == null)
                 {
                     String message = PluginCore.Localization.TextHelper.GetString("Info.NoTagFound");
-                    String message1 = PluginCore.Localization.TextHelper.GetString("Title.WarningDialog");
-                    MessageBox.Show(message, message1);
+                    String title = PluginCore.Localization.TextHelper.GetString("Title.WarningDialog");
+                    MessageBox.Show(message, title);
                     return;
                 }
 
@@ -263,8 +263,7 @@ namespace LORBEREX.Actions
             // rate, not from the device.
             OPCDATASOURCE dataSource = OPCDATASOURCE.OPC_DS_CACHE;
             TagDef tag = groupIO.Tag(tagName);
-            int result = groupIO.Read(dataSource, tag, out Rslt);
-            return result;
+            return groupIO.Read(dataSource, tag, out Rslt);
         }
     }
 }
