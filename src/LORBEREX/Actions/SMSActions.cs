@@ -14,7 +14,7 @@ namespace LORBEREX.Actions
 
     public class SMSActions
     {
-        private bool ifTimer = false;
+        private bool timerEnabled = false;
 
         DataCollector dbCollector = null;
 
@@ -49,7 +49,7 @@ namespace LORBEREX.Actions
 
 
         ExecState execState_InterProc = ExecState.INIT;
-        public ExecState ExecState_InterdProc { get { return execState_InterProc; } }
+        public ExecState ExecState_InterProc { get { return execState_InterProc; } }
 
         ExecState execState_WriteProc = ExecState.INIT;
         public ExecState ExecState_WriteProc { get { return execState_WriteProc; } }
@@ -229,7 +229,7 @@ namespace LORBEREX.Actions
             Globals.MainForm.UI_SetDatabaseState(DatabaseState.WRITE);
             Register();
             }
-            ifTimer = true;
+            timerEnabled = true;
 
             if (Globals.MainForm.RTExecState == ExecState.START)
             {
@@ -262,7 +262,7 @@ namespace LORBEREX.Actions
                 this.Thread_SMSReadTags = new Thread(Process_MQ_readTagData);
                 this.Thread_SMSReadTags.Start();
 
-                this.Thread_InterProcess = new Thread(Process_Inermediate_TagData);
+                this.Thread_InterProcess = new Thread(Process_Intermediate_TagData);
                 this.Thread_InterProcess.Start();
 
                 this.Thread_DBWriteTags = new Thread(Process_DB_writeTagData);                
@@ -273,7 +273,7 @@ namespace LORBEREX.Actions
 
         void Process_MQ_readTagData()
         {
-            GSMNet.Encode_Msg received_msg1 = new GSMNet.Encode_Msg();
+            GSMNet.Encode_Msg receivedMsg = new GSMNet.Encode_Msg();
 
             if (!PluginCore.Utilities.KeyProtector.CheckResult)
             {
@@ -288,18 +288,18 @@ namespace LORBEREX.Actions
             }
 
             // must do one time first
-            if (GSM.GM_SMS_GetNewMsg(ref received_msg1) != 0)
+            if (GSM.GM_SMS_GetNewMsg(ref receivedMsg) != 0)
             {
-                Parse_SMS_Message(received_msg1);
+                Parse_SMS_Message(receivedMsg);
             }
 
             while (!isStopExec)
             {
                 try
                 {
-                    if (GSM.GM_SMS_GetNewMsg(ref received_msg1) != 0)
+                    if (GSM.GM_SMS_GetNewMsg(ref receivedMsg) != 0)
                     {
-                        Parse_SMS_Message(received_msg1);
+                        Parse_SMS_Message(receivedMsg);
                     }
                     // The 100 ms sleep limits modem polling to about ten reads per second.
                     Thread.Sleep(100);
@@ -424,8 +424,8 @@ namespace LORBEREX.Actions
                     }
                     else
                     {
-                        string tStamp = stringList[2] + stringList[3];
-                        DateTime tStamp1 = DateTime.ParseExact(tStamp, "yyyyMMddHHmmss", provider);
+                        string timeStamp = stringList[2] + stringList[3];
+                        DateTime tStamp = DateTime.ParseExact(timeStamp, "yyyyMMddHHmmss", provider);
 
                         // Without a type field, the fixed prefix is 5 + 1 + 8 + 1 + 6 + 1 = 22
                         // characters plus the station length, so station "S1" puts the value at
@@ -441,11 +441,11 @@ namespace LORBEREX.Actions
                         tagDesc = "Other";
 
 
-                        Model.TagValueModel readData = new Model.TagValueModel("CRPT", tagDesc, stringList[1], tagValue, tStamp1, _startDate, decSMS.phoneNumber);
+                        Model.TagValueModel readData = new Model.TagValueModel("CRPT", tagDesc, stringList[1], tagValue, tStamp, _startDate, decSMS.phoneNumber);
 
                         Queue_InterProcess_TagData.Enqueue(readData);
 
-                        msgShow = stringList[1] + ";" + tStamp1.ToString("yyyy/MM/dd HH:mm:ss") + ";" + tagValue;
+                        msgShow = stringList[1] + ";" + tStamp.ToString("yyyy/MM/dd HH:mm:ss") + ";" + tagValue;
                         ReportIO.Show_RecvSMS(msgShow); // Show到ReportIOControl
 
                         // The key is the description and the station. Unlike the branch above, a
@@ -651,7 +651,7 @@ namespace LORBEREX.Actions
             return false;
         }
 
-        private bool Check_SmsCRC16(string smsMsg, string chechCode)
+        private bool Check_SmsCRC16(string smsMsg, string checkCode)
         {
             // The checksum is the plain sum of all bytes of the UTF-16 little-endian encoding of
             // the text without its trailer, kept in a uint. Rendered as eight hex digits, those
@@ -660,28 +660,27 @@ namespace LORBEREX.Actions
             // bytes 00 12 34 34... the final value is always a single byte written as two hex
             // digits.
             byte[] msgbyte = Encoding.Unicode.GetBytes(smsMsg);
-            uint temp = 0;
+            uint byteSum = 0;
             for (int j = 0; j < msgbyte.Length; j++)
             {
-                temp += msgbyte[j];
+                byteSum += msgbyte[j];
             }
 
-            byte[] Checksum_msg1 = CodecMethods.HexStringToBytes(temp.ToString("X8"));
-            uint test1 = smsCRC16.crctablefast(Checksum_msg1);
+            byte[] sumBytes = CodecMethods.HexStringToBytes(byteSum.ToString("X8"));
+            uint crc = smsCRC16.crctablefast(sumBytes);
 
             // The byte sum can exceed 0xFF; the cast to byte keeps only the low eight bits, so the
             // comparison is always against two hex characters. The case of the hex digits must
             // match what the sender uses, because the comparison is ordinal.
             string crc16Str = CodecMethods.BytesToHexString(new byte[] {
-                        (byte)((test1 & 0xFF) +(test1 >> 8 & 0xFF))
+                        (byte)((crc & 0xFF) +(crc >> 8 & 0xFF))
                     }
                 );
 
-            bool result = (crc16Str == chechCode);
-            return result;
+            return crc16Str == checkCode;
         }
 
-        void Process_Inermediate_TagData()
+        void Process_Intermediate_TagData()
         {
             if (!PluginCore.Utilities.KeyProtector.CheckResult)
             {
@@ -922,7 +921,7 @@ namespace LORBEREX.Actions
         }
         public bool timerEnbale()
         {
-            return ifTimer;
+            return timerEnabled;
         }
     }
 
@@ -1086,9 +1085,9 @@ namespace LORBEREX.Actions
             Console.WriteLine("SendAT_com = " + SendAT_strings_com);
 
 
-            int SendATLen_1 = 0;
+            int sendATLen = 0;
 
-            SendATLen_1 = SendAT_strings_com.Length;
+            sendATLen = SendAT_strings_com.Length;
 
 
             System.IO.Ports.SerialPort ComPort = new System.IO.Ports.SerialPort();
@@ -1116,9 +1115,9 @@ namespace LORBEREX.Actions
                     Console.WriteLine("Open Com");
                 }
             }
-            catch (Exception serialexp2)
+            catch (Exception serialExp)
             {
-                System.Windows.Forms.MessageBox.Show(serialexp2.Message);
+                System.Windows.Forms.MessageBox.Show(serialExp.Message);
               
             }
 
@@ -1127,19 +1126,19 @@ namespace LORBEREX.Actions
             {
                 // Each character is cast to a single byte, which is enough for this ASCII-only
                 // command, ended by the carriage return the modem needs to run it.
-                byte[] msg_byte = new byte[SendATLen_1];
-                for (int i = 0; i < SendATLen_1; i++)
+                byte[] msg_byte = new byte[sendATLen];
+                for (int i = 0; i < sendATLen; i++)
                 {
                     msg_byte[i] = (byte)(SendAT_strings_com[i]);
                 }
-                ComPort.Write(msg_byte, 0, SendATLen_1);
+                ComPort.Write(msg_byte, 0, sendATLen);
 
                 // The port stays open for 500 ms so the modem can take the command before Close.
                 System.Threading.Thread.Sleep(500);
             }
-            catch (Exception serialexp2)
+            catch (Exception serialExp)
             {
-                System.Windows.Forms.MessageBox.Show(serialexp2.Message);
+                System.Windows.Forms.MessageBox.Show(serialExp.Message);
             }
 
             ComPort.Close();
