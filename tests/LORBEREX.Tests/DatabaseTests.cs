@@ -348,7 +348,8 @@ namespace LORBEREX.Tests
                 string next = null;
                 Assert.True(Ui.WaitFor(() => (next = files().Skip(1).FirstOrDefault()) != null &&
                     Messages(form).Contains(string.Format(TextHelper.GetString("Info.DbConnSuccess"), "MS Access : " + Path.GetFileName(next))), 30000));
-                Assert.True(Ui.WaitFor(() => Ui.CountRows(next, "tag_data") > 0));
+                // Each group is written on its own scan, so wait for the group the viewer shows.
+                Assert.True(Ui.WaitFor(() => Ui.CountRows(next, "tag_data WHERE GroupName = 'Group01'") > 0));
                 Ui.Run(() => form.TSMenuItemStopRecord.PerformClick());
                 Assert.True(Ui.WaitFor(() => form.CurrentDBState == DatabaseState.DISCONNECT));
 
