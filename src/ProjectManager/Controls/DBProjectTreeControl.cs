@@ -510,32 +510,11 @@ namespace ProjectManager.Controls
                 this._alarmState = false;
 
                 this.Description2 = description2;
-                string description = description2;
-                // A description like "> 50" or ">50" splits after the operator into ">" and value
-                // 50; an unparsable number clears the operator and sets -9999.
-                if (description.StartsWith("=") || description.StartsWith(">") || description.StartsWith("<"))
-                {
-                    int n = description.IndexOf(' ');
-                    if (n < 0)
-                    {
-                        n = description.LastIndexOfAny(new char[] { '=', '>', '<' }) + 1;
-                        description = description.Insert(n, " ");
-                    }
-                    cpOperator = description.Substring(0, n);
-                    float value;
-                    if (float.TryParse(description.Substring(n + 1), out value))
-                        cpValue = value;
-                    else
-                    {
-                        cpOperator = string.Empty;
-                        cpValue = -9999f;
-                    }
-                }
-                else
-                {
-                    cpOperator = description;
-                    cpValue = 0.0f;
-                }
+                // Parsed as the recording parses its alarm conditions: "> 50" or ">50" gives ">"
+                // and 50; an unparsable number clears the operator and sets -9999.
+                LORBEREX.Actions.ConditionExp condition = new LORBEREX.Actions.ConditionExp(description2);
+                cpOperator = condition.Operator;
+                cpValue = condition.cpValue;
             }
         }
 
